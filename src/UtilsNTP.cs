@@ -1,0 +1,8 @@
+using System.Net.Sockets;
+using UnityEngine;
+
+/// <summary>
+/// This class has no members, so attaching it adds no behaviour.
+/// </summary>
+public class UtilsNTP : MonoBehaviour {
+}
