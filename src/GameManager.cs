@@ -25,6 +25,11 @@ public class GameManager : MonoBehaviour {
         ENDING,
     };
 
+    public enum PRIZE_KIND
+    {
+        NORMAL,
+    };
+
     public bool blCharging;
     public bool blGettedTimeStamp = false;
     public long baseTimeTick = 0;
@@ -351,9 +356,8 @@ public class GameManager : MonoBehaviour {
             // without separators.
             DateTime dt = DateTime.Now;
             todaysPrizeDateString = dt.Year.ToString("D4") + dt.Month.ToString("D2") + dt.Day.ToString("D2");
-            int arrLength = 1;
-            // Only one machine entry is built, so TodaysPrize returns null for any machine other
-            // than 0.
+            int arrLength = 2;
+            // One entry for each machine that TodaysItem serves (0 and 1).
             todaysPrize = new List<PrizeSetData>[arrLength];
             for (int i = 0; i < arrLength; i++)
                 todaysPrize[i] = TodaysItem(i);
@@ -364,7 +368,7 @@ public class GameManager : MonoBehaviour {
         // Rebuilds the sets when the day rolls over while the app is running.
         if (String.Compare(todaysPrizeDateString,nowDtString) != 0)
         {
-            int arrLength = 1;
+            int arrLength = 2;
             todaysPrize = new List<PrizeSetData>[arrLength];
             for (int i = 0; i < arrLength; i++)
                 todaysPrize[i] = TodaysItem(i);
@@ -383,7 +387,7 @@ public class GameManager : MonoBehaviour {
     }
     public void SavePrizeCount()
     {
-        string csv = TextFileCommon.PrizeListToString(prizeCountList);
+        TextFileCommon.PrizeListToString(prizeCountList);
     }
     public int PrizeCount()
     {

@@ -34,7 +34,7 @@ public class SelectDialogController : MonoBehaviour
     /// Loads the prefab once into the static cache, so later calls only instantiate it. Each call
     /// creates a new dialog, which destroys itself when either button is pressed.
     /// </summary>
-    public static SelectDialogController Show(string title, Sprite image, string message, string submessage, SelectDialogOptions options = null)
+    public static SelectDialogController Show(string title, Sprite image, string message, string submessage = null, SelectDialogOptions options = null)
     {
         if(prefab == null)
         {
