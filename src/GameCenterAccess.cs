@@ -81,7 +81,7 @@ public class GameCenterAccess : MonoBehaviour
 
     public void StartGameCenter()
     {
-        
+        Social.localUser.Authenticate(ProcessAuthentication);
     }
 
 
