@@ -49,9 +49,8 @@ public class SelectMachineScrollController : MonoBehaviour
     }
 
     public void initialize() {
-        // data is always null here, so no machine labels are set.
         for (int i = 0;i < 2;i++) {
-            MachineData data = null;
+            MachineData data = TextFileCommon.MachineDataList().Find(x => x.kind == i);
             if (data != null) {
                 SetMachineData(data);
             }
