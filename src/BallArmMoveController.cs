@@ -62,7 +62,7 @@ public class BallArmMoveController : MonoBehaviour
   {
     GameDefines.instance.gEventName = "catchdown";
 
-    catcher.GetComponent<ArmCatchController>().ArmOpenStart();
+    catcher.GetComponent<BallArmCatchController>().ArmOpenStart();
 
     // Lowering takes 2 seconds and closing begins only when it completes.
     tmp = moveTarget.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.097f, 2, false)
@@ -78,7 +78,7 @@ public class BallArmMoveController : MonoBehaviour
   {
     GameDefines.instance.gEventName = "catchup";
 
-    catcher.GetComponent<ArmCatchController>().ArmCatchStart();
+    catcher.GetComponent<BallArmCatchController>().ArmCatchStart();
 
     // The 4-second wait covers the 2-second close before rising starts.
     Invoke("ArmUpStart", 4f);
@@ -92,7 +92,7 @@ public class BallArmMoveController : MonoBehaviour
           {
             // Caught items are reparented only after the rise, so whatever fell out on the way up
             // is not counted.
-            catcher.GetComponent<ArmCatchController>().MoveToCatchedTarget();
+            catcher.GetComponent<BallArmCatchController>().MoveToCatchedTarget();
 
             CatchDone();
           });
@@ -105,7 +105,8 @@ public class BallArmMoveController : MonoBehaviour
 
   public void DropItem()
   {
-    catcher.GetComponent<ArmCatchController>().ArmOpenAndCloseStart();
+    catcher.GetComponent<BallArmCatchController>().MoveToItemsFolder();
+    catcher.GetComponent<BallArmCatchController>().ArmOpenAndCloseStart();
 
     Invoke("CheckGetItem", 1.5f);
   }

@@ -256,7 +256,7 @@ public class MissionArmCatchController : MonoBehaviour
             // never stay under catchedFolder after leaving.
             other.transform.parent = itemsFolder.transform;
             targetList.Remove(other);
-            if (targetList.Count == 0 && CatcherManager.instance._stateCatcherManager == CatcherManager.CATCHER_SCENE.CatchingWait)
+            if (targetList.Count == 0 && MissionCatcherManager.instance._stateCatcherManager == MissionCatcherManager.Mission_CATCHER_SCENE.CatchingWait)
             {
                 AppSound.instance.PlayDrop();
                 StopArmParticle();

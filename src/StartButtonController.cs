@@ -73,7 +73,8 @@ public class StartButtonController : MonoBehaviour, IPointerDownHandler, IPointe
         }
 
         // Setting this state starts the catch sequence; it is only reached after energy was spent.
-        CatcherManager.instance._stateCatcherManager = CatcherManager.CATCHER_SCENE.StartCatching;
+        if (CatcherBallManager.instance) CatcherBallManager.instance._stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.StartCatching;
+        else CatcherManager.instance._stateCatcherManager = CatcherManager.CATCHER_SCENE.StartCatching;
         AppSound.instance.PlayInsertCoin();
 
         GameDefines.instance.gEventName = "catching";
