@@ -116,7 +116,7 @@ public class CatcherManager : MonoBehaviour {
         List<PrizeItem> prizelist = new List<PrizeItem>();
         List<PrizeItem> prizeRandomList;
 
-        prizelist = GameManager.instance.MascotGamePrize();
+        prizelist = new List<PrizeItem>(GameManager.instance.MascotGamePrize());
         prizeRandomList = GameManager.instance.mascotRandomGamePrize( prizelist );
 
         // Assumes the random list has at least two entries; fewer would throw on indexing.

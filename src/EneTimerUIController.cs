@@ -128,8 +128,8 @@ public class EneTimerUIController : MonoBehaviour
         {   //タイマーの取得成功
             GameManager.instance.lastRecoveryTick = PrefsManager.Instance.LastRecoveryTime();
 
-            eneTextView.GetComponentInChildren<Text>().text = "waiting...";
             eneTextView.SetActive(true);
+            eneTextView.GetComponentInChildren<Text>().text = "waiting...";
             eneTimeView.SetActive(false);
 
 
@@ -257,8 +257,8 @@ public class EneTimerUIController : MonoBehaviour
 
     void EneMax()
     {
-        eneTextView.GetComponentInChildren<Text>().text = "MAX !";
         eneTextView.SetActive(true);
+        eneTextView.GetComponentInChildren<Text>().text = "MAX !";
         eneTimeView.SetActive(false);
         GameManager.instance.blCharging = false;
     }

@@ -163,7 +163,7 @@ public class NeedEnergyDialog : MonoBehaviour {
 
         long _nowCoin = PrefsManager.Instance.CoinCount();
         int _usePoint = _takeEne * oneEnePoint;
-        if (_usePoint <= _nowCoin) {
+        if (_usePoint <= _nowCoin && _nowCoin >= oneEnePoint) {
 
             SimpleDialogCanvasOptions _options = new SimpleDialogCanvasOptions {
                 cancelButtonTitle = GameManager.instance.LocalizedString("GE_p_up_cancel"),
