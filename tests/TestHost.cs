@@ -1,0 +1,41 @@
+// Test helper: boots the host with a fresh persistent folder and runs host commands, as typed on standard input.
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public class Game : IDisposable
+{
+    public readonly string Dir = Path.Combine(Path.GetTempPath(), "crane-test-" + Guid.NewGuid().ToString("N"));
+
+    public Game()
+    {
+        Host.Boot(Dir);
+    }
+
+    // Boots again on the same folder: the next launch of the app.
+    public void Restart()
+    {
+        Host.Boot(Dir);
+    }
+
+    // What the commands printed.
+    public string Run(params string[] commands)
+    {
+        var output = new StringWriter();
+        foreach (var c in commands) Host.Execute(c, output);
+        return output.ToString();
+    }
+
+    public GameObject Find(string path)
+    {
+        return Host.Find(path);
+    }
+
+    public void Dispose()
+    {
+        Player.Reset();
+        Directory.Delete(Dir, true);
+    }
+}
