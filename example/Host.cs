@@ -20,6 +20,7 @@ public static class Host
         Application.persistentDataPath = persistentDir;
         Scenes.ClearDefines();
         Scenes.RegisterWindows();
+        Scenes.RegisterModels();
         Player.SceneBuilder = Scenes.Load;
         Player.Start("Splash");
     }
@@ -87,6 +88,7 @@ public static class Host
     }
 
     // "Root/Child/Grandchild" among the scene roots; inactive children too, active ones first.
+    // "Name#N" picks the Nth of the siblings so named.
     public static GameObject Find(string path)
     {
         return Walk(Player.RootObjects().Select(g => g.transform), path.Split('/'), 0);
@@ -94,7 +96,10 @@ public static class Host
 
     static GameObject Walk(IEnumerable<Transform> level, string[] parts, int i)
     {
-        foreach (var tr in level.Where(c => c.name == parts[i]).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1))
+        var nth = Regex.Match(parts[i], "^(.*)#(\\d+)$");
+        var named = level.Where(c => c.name == (nth.Success ? nth.Groups[1].Value : parts[i]));
+        if (nth.Success) named = named.Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1);
+        foreach (var tr in named.OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1))
         {
             var found = i == parts.Length - 1 ? tr.gameObject : Walk(tr.Cast<Transform>(), parts, i + 1);
             if (found != null) return found;

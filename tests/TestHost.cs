@@ -11,6 +11,8 @@ public class Game : IDisposable
 
     public Game()
     {
+        // The same system language whatever the machine's LANG; a test wanting another sets it.
+        Application.systemLanguage = SystemLanguage.English;
         Host.Boot(Dir);
     }
 
