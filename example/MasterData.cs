@@ -8,7 +8,7 @@ public static class MasterData
 {
     static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
-    static List<T> Read<T>(string name)
+    public static List<T> Read<T>(string name)
     {
         return JsonSerializer.Deserialize<List<T>>(Resources.Load<TextAsset>("Data/" + name).text, options);
     }

@@ -13,6 +13,7 @@ public static partial class Scenes
         var canvas = Build.Canvas("Canvas").transform;
         var bar = TopBar(canvas, 2);
         var tokuten = Crane.Tokuten(canvas, ui);
+        tokuten.gameObject.AddComponent<CanvasGoldTrail>().With("targetState", bar.transform.Find("CoinIcon"));
         var items = Build.Obj<ItemsInitController>("Items").With("itemboxPrefab", Crane.Cached(ref Crane.box, () => Crane.Box("ItemBox", "Item")));
         var getItems = Build.Obj("GetItems");
         var reveal = Crane.Reveal(canvas, getItems);
@@ -34,6 +35,8 @@ public static partial class Scenes
         var move = Crane.MoveButton<MoveButtonController>(canvas, catcher.gameObject, machine);
         var gesture = Build.UI<CanvasGroup>("Gesture", canvas).gameObject.AddComponent<InfoUIController>();
         gesture.With("imgSayuu", Build.UI<CanvasGroup>("Sayuu", gesture.transform), "imgTouch", Build.Image("Touch", gesture.transform, "Art/gesture_touch"));
+        // Hidden until the first side move shows it, so its fade in and out starts then, not unseen at load.
+        gesture.gameObject.SetActive(false);
         var manager = Build.Obj<CatcherManager>("CatcherManager").With("canvasStartBtn", start.gameObject, "canvasCatchBtn", move.gameObject,
             "itemGetEvent", reveal, "itemCreate", jewels, "gestureImage", gesture.gameObject, "itemsInitController", items);
         manager.cam = cam;

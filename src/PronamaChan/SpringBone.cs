@@ -41,11 +41,12 @@ namespace PronamaChan
 			foreach (SpringCollider col in colliders)
 			{
 				float r = radius + col.radius * col.radiusVolume;
-				Vector3 away = next - col.transform.position;
-				if (away.sqrMagnitude < r * r)
+				Vector3 c = col.transform.position - transform.position, n = next - transform.position, u = c.normalized;
+				if ((n - c).sqrMagnitude < r * r)
 				{
-					next = col.transform.position + away.normalized * r;
-					next = transform.position + (next - transform.position).normalized * length;
+					// The nearest tip at bone length outside the sphere lies on the circle where the two spheres meet.
+					float a = (length * length - r * r + c.sqrMagnitude) / (2 * c.magnitude);
+					next = transform.position + u * a + (n - u * Vector3.Dot(n, u)).normalized * Mathf.Sqrt(Mathf.Max(0, length * length - a * a));
 				}
 			}
 
