@@ -49,12 +49,9 @@ public class SoundManager : MonoBehaviour {
 	/// Sets the group's volume, applied on top of each source's own volume.
 	/// </summary>
 	public void SetVolume(string group, float volume) {
-		foreach (AudioSource source in groups[group].GetComponents<AudioSource>()) {
-			OwnVolume(source);
-		}
 		groupVolumes[group] = volume;
 		foreach (AudioSource source in groups[group].GetComponents<AudioSource>()) {
-			SetOwnVolume(source, volumes[source]);
+			SetOwnVolume(source, OwnVolume(source));
 		}
 	}
 
