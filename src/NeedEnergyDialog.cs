@@ -173,9 +173,9 @@ public class NeedEnergyDialog : MonoBehaviour {
                 },
                 okButtonDelegate = () => {
                     UseCoin(_usePoint);
-                    updatePointView();
                     // Unlike the read in VideoRewarded, this one runs without a null check.
                     eneRecoveryDelegate.Invoke(_takeEne);
+                    updatePointView();
                     AddEneAction(_takeEne);
                 },
             };
@@ -191,9 +191,8 @@ public class NeedEnergyDialog : MonoBehaviour {
 
     public void tappedEneUpButton() {
         int _eneUp = recoveryEneCount + 1;
-        // Checked only against coins, not against max energy, so the count can go past the refill
-        // limit computed by updatePointView.
-        if ((_eneUp * oneEnePoint) <= currentPoint) {
+        // Checked against coins and against the room left under the maximum, as updatePointView does.
+        if ((_eneUp * oneEnePoint) <= currentPoint && _eneUp <= maxEnergyPoint - currentEne) {
             recoveryEneCount = _eneUp;
         }
         updatePointViewFromUpDown();

@@ -78,11 +78,17 @@ public class EnergyTests
     }
 
     [Fact]
-    public void EnergyWindowOffersNoMoreThanTheRoomLeft()
+    public void EnergyWindowOffersAndUpGoNoFurtherThanTheRoomLeftAndOfferAnewAfterBuying()
     {
         using var game = Catcher(3, 5000);
-        game.Run("tap Canvas/StartButton");
+        game.Run("tap Canvas/StartButton", "tap NeedEnergy(Clone)/Up");
         Assert.Equal("27", Text(game, "NeedEnergy(Clone)/PointEne"));
+        game.Run("tap NeedEnergy(Clone)/PointButton", "tap SimpleDialog(Clone)/OK");
+        Assert.Equal(2300, PrefsManager.Instance.CoinCount());
+        Assert.Equal(30, PrefsManager.Instance.EnergyPoint());
+        Assert.Equal("0", Text(game, "NeedEnergy(Clone)/PointEne"));
+        game.Run("tap NeedEnergy(Clone)/Up");
+        Assert.Equal("0", Text(game, "NeedEnergy(Clone)/PointEne"));
         game.Run("tap NeedEnergy(Clone)/Close");
     }
 
