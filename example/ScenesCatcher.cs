@@ -41,10 +41,7 @@ public static partial class Scenes
             "itemGetEvent", reveal, "itemCreate", jewels, "gestureImage", gesture.gameObject, "itemsInitController", items);
         manager.cam = cam;
         manager.camSphere = sphere;
-        var texts = start.transform.Find("Texts");
-        Build.Obj<CatcherSceneController>("CatcherController", null, "CatcherController").With("backButton", bar.transform.Find("Back").gameObject,
-            "buttonStartTitle", texts.Find("Title").GetComponent<Text>(), "buttonStartSubTitle", texts.Find("SubTitle").GetComponent<Text>(),
-            "admobManager", Crane.Cached(ref Crane.ad, () => Build.Obj<GoogleRewardAdController>("AdMobManager", null, "AdMobManager").gameObject));
+        Crane.SceneController(bar, start);
         var popup = Crane.Cached(ref Crane.popup, Crane.Popup);
         Build.Obj<GuiController>("Gui").With("mainCanvas", canvas.gameObject, "uiText", popup, "uiTextMessage", popup, "textsPlace", Build.UI("Texts", canvas));
     }
@@ -81,6 +78,8 @@ public static partial class Scenes
         manager.cam = cam;
         manager.camSphere = sphere;
         Crane.Back(bar, manager.TappedBack);
+        // Its start texts and the ad manager the energy window needs, as in Catcher; back stays the manager's (to Select).
+        Crane.SceneController(bar, start);
         var player = Build.Obj<PlayerExample>("Player");
         player.moveSpeed = 1;
         player.joystick = Crane.Stick<FloatingJoystick>(canvas, "FloatingJoystick", Vector3.zero);
@@ -206,6 +205,14 @@ file static class Crane
         stick.background.sizeDelta = new Vector2(200, 200);
         stick.handle = Build.Image("Handle", stick.background).GetComponent<RectTransform>();
         return stick;
+    }
+
+    public static void SceneController(TopBarController bar, Component start)
+    {
+        var texts = start.transform.Find("Texts");
+        Build.Obj<CatcherSceneController>("CatcherController", null, "CatcherController").With("backButton", bar.transform.Find("Back").gameObject,
+            "buttonStartTitle", texts.Find("Title").GetComponent<Text>(), "buttonStartSubTitle", texts.Find("SubTitle").GetComponent<Text>(),
+            "admobManager", Cached(ref ad, () => Build.Obj<GoogleRewardAdController>("AdMobManager", null, "AdMobManager").gameObject));
     }
 
     public static void Back(TopBarController bar, UnityAction back)

@@ -93,6 +93,19 @@ public class EnergyTests
     }
 
     [Fact]
+    public void BallMachineOpensTheSameFilledWindowAndItsCloseBringsBackBack()
+    {
+        using var game = new Game();
+        game.Run("wait 3");
+        PrefsManager.Instance.saveEnergyPoint(3);
+        game.Run("scene CatcherBall", "wait 4", "tap Canvas/StartButton");
+        Assert.Equal("START", Text(game, "Canvas/StartButton/Texts/Title"));
+        Assert.Equal("10", Text(game, "NeedEnergy(Clone)/PointEne"));
+        game.Run("tap NeedEnergy(Clone)/Close");
+        Assert.True(game.Find("Canvas/TopBar/Back").activeSelf);
+    }
+
+    [Fact]
     public void TooFewCoinsSaySo()
     {
         using var game = Catcher(3, 50);
