@@ -173,14 +173,18 @@ public static class Host
     static void Drag(GameObject go, Vector2 move)
     {
         if (go == null) return;
+        // The finger goes down, moves and lifts through Input too, for scripts that read it.
         var data = new PointerEventData(null) { position = ScreenPoint(go) };
+        Input.SetMouse(true, data.position);
         Send<IBeginDragHandler>(go, data, (h, d) => h.OnBeginDrag(d));
         Player.Frame();
         data.delta = move;
         data.position += move;
+        Input.SetMouse(true, data.position);
         Send<IDragHandler>(go, data, (h, d) => h.OnDrag(d));
         Player.Frame();
         data.delta = Vector2.zero;
+        Input.SetMouse(false, data.position);
         Send<IEndDragHandler>(go, data, (h, d) => h.OnEndDrag(d));
         Player.Frame();
     }
@@ -201,6 +205,8 @@ public static class Host
             }
             else if (c is Slider slider) s.Append(" value=" + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             else if (c is Toggle toggle) s.Append(" isOn=" + toggle.isOn.ToString().ToLowerInvariant());
+            else if (c is AudioSource audio && audio.isPlaying)
+                s.Append(" playing=" + audio.clip?.name + " volume=" + audio.volume.ToString("0.##", CultureInfo.InvariantCulture));
             if (c is Selectable sel && !sel.interactable) s.Append(" interactable=false");
         }
         output.WriteLine(s);

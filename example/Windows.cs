@@ -38,6 +38,7 @@ file static class WindowPrefabs
             var c = t.gameObject.AddComponent<SonotaCanvasController>();
             var volumes = t.gameObject.AddComponent<SetVolumes>().With("mixer", mixer);
             var slider = Build.UI<Slider>("Bgm", t);
+            ((RectTransform)slider.transform).sizeDelta = new Vector2(500, 40);
             slider.onValueChanged.AddListener(Method<UnityAction<float>>(volumes, "set_masterVolume"));
             var gameCenter = Build.Button("GameCenter", t, c.TappedGameCenter, "");
             c.With("txtTitle", Obj("Title", t), "txtGameCenter", Obj("GameCenterTitle", t), "gamecenterObj", gameCenter.gameObject,

@@ -236,11 +236,11 @@ public class TitleTests
     }
 
     [Fact]
-    public void BgmSliderSavedOnCloseAndAppliedToMixer()
+    public void BgmSliderDraggedIsSavedOnCloseAndAppliedToMixer()
     {
         using var game = Title();
-        game.Run("tap Canvas/TopBar/Settings");
-        game.Find("Sonota(Clone)/Bgm").GetComponent<Slider>().value = 0.5f;
+        game.Run("tap Canvas/TopBar/Settings", "drag Sonota(Clone)/Bgm -150 0");
+        Assert.Equal(0.5f, game.Find("Sonota(Clone)/Bgm").GetComponent<Slider>().value, 3);
         Assert.Equal(-20f, MasterVolume(), 3);
         game.Run("tap Sonota(Clone)/Close");
         Assert.Equal(0.5f, PrefsManager.Instance.SoundBgm());

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.UI's Button, Toggle, ToggleGroup and Slider: clicks and values fire their events.
+// Stands in for UnityEngine.UI's Button, Toggle, ToggleGroup and Slider: clicks and values fire their events; a slider follows a drag.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -83,7 +83,7 @@ namespace UnityEngine.UI
         internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
 
@@ -101,6 +101,12 @@ namespace UnityEngine.UI
                 m_Value = value;
                 onValueChanged.Invoke(value);
             }
+        }
+
+        // A finger on the handle carries it along the slider's width.
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (IsInteractable()) value += eventData.delta.x / (((RectTransform)transform).rect.width * transform.lossyScale.x) * (maxValue - minValue);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stands in for Unity's engine: built-in components (camera, canvas, physics, renderers, particles, audio) keeping state only.
+// Stands in for Unity's engine: built-in components (camera, canvas, physics, renderers, particles, audio) keeping state only;
+// the mixer logs each level it is set to, as no sound device is here.
 using System;
 using System.Linq;
 
@@ -140,6 +141,7 @@ namespace UnityEngine.Audio
         public bool SetFloat(string name, float value)
         {
             values[name] = value;
+            Debug.Log("AudioMixer.SetFloat: " + name + " " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return true;
         }
 
