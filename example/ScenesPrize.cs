@@ -150,10 +150,11 @@ public static partial class Scenes
             "titleText", Build.Text("Title", canvas), "compText", Build.Text("Comp", canvas));
     }
 
-    // The navigation bar that shows the pushed view's title and subtitle.
+    // The navigation bar that shows the pushed view's title and subtitle, with its back button.
     static NavigationController NavBar(Transform canvas)
     {
         var nav = Build.UI<NavigationController>("Navigation", canvas);
+        Build.Button("Back", nav.transform, nav.Pop);
         return nav.With("txtTitle", Build.Text("Title", nav.transform), "txtSubTitle", Build.Text("SubTitle", nav.transform));
     }
 

@@ -23,4 +23,12 @@ public class NavigationController : MonoBehaviour
         txtTitle.text = view.Title;
         txtSubTitle.text = view.SubTitle;
     }
+
+    // Takes the top view off and hides it; the one beneath is pushed again to show it with its titles.
+    public void Pop() {
+        if (views.Count > 1) {
+            views.Pop().gameObject.SetActive(false);
+            Push(views.Pop());
+        }
+    }
 }

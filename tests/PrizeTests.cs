@@ -100,6 +100,22 @@ public class PrizeTests
     }
 
     [Fact]
+    public void BackFromASetShowsTheSetsAgainToOpenAnother()
+    {
+        using var game = WithCounts("0,0,1,2\n0,0,5,3\n");
+        game.Run("scene Prize", "wait 1", "tap Canvas/TopView/Content/SeriesCell(Clone)", "tap Canvas/ListView/Content/SetCell(Clone)");
+        Assert.Contains("Title \"マスコットシリーズ\"", game.Run("tap Canvas/Navigation/Back", "show Canvas/Navigation"));
+        Assert.False(game.Find("Canvas/ItemView").activeSelf);
+        var shown = game.Run("tap Canvas/ListView/Content/SetCell(Clone)#2", "wait 0.1", "show Canvas/Navigation");
+        Assert.Contains("Title \"セット2\"", shown);
+        Assert.Contains("SubTitle \"コンプ率 33.33 % (1/ 3) 累計 3 個\"", shown);
+        Assert.Equal("所持数 : 3個", Text(Cells(game, "Canvas/ItemView/Content")[1], "SubTitle"));
+        Assert.Equal("SD_QUERY_05(Clone)", game.Find("Prizes").transform.Cast<Transform>().Single().name);
+        game.Run("tap Canvas/Navigation/Back", "tap Canvas/Navigation/Back", "tap Canvas/Navigation/Back");
+        Assert.True(game.Find("Canvas/TopView").activeSelf);
+    }
+
+    [Fact]
     public void GoodsDialogOpensTheGoodsPageOnlyOnOK()
     {
         using var game = WithCounts("0,0,1,1\n");
