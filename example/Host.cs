@@ -75,7 +75,12 @@ public static class Host
                         output.WriteLine("scene " + SceneManager.GetActiveScene().name);
                         foreach (var r in Player.RootObjects()) Show(r, 0, output);
                     }
-                    else if (Target(rest, output) is GameObject g) Show(g, 0, output);
+                    else if (Target(rest, output) is GameObject g)
+                    {
+                        Show(g, 0, output);
+                        Vector3 p = g.transform.localPosition, e = g.transform.localEulerAngles;
+                        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  position ({0:0.##}, {1:0.##}, {2:0.##}) rotation ({3:0.#}, {4:0.#}, {5:0.#})", p.x, p.y, p.z, e.x, e.y, e.z));
+                    }
                     break;
                 default: output.WriteLine("unknown command: " + line); break;
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 景品獲得演出中、カメラを景品に向け、ドラッグで景品の周りを回す
+/// Otherwise a horizontal drag turns the camera sphere around the machine.
 /// </summary>
 public class CameraMoveInputGesture : MonoBehaviour
 {
@@ -70,6 +71,13 @@ public class CameraMoveInputGesture : MonoBehaviour
         ReadGesture();
         if (target == null)
         {
+            // Outside the reveal, a horizontal drag turns the camera sphere and dismisses the gesture hint.
+            if (gesture.IsDrag && gesture.DeltaPosition.x != 0 && CatcherManager.instance)
+            {
+                Transform sphere = CatcherManager.instance.camSphere.transform;
+                sphere.rotation = Quaternion.AngleAxis(gesture.DeltaPosition.x * rotateSpeed, Vector3.up) * sphere.rotation;
+                CatcherManager.instance.disableGestureImage();
+            }
             return;
         }
         if (gesture.IsDrag)

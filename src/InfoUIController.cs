@@ -28,10 +28,10 @@ public class InfoUIController : MonoBehaviour {
 
         // These two tweens loop forever, independent of the fade sequence.
         DOTween.To(() => imgSayuu.alpha, num => imgSayuu.alpha = num, 0.5f, easetime)
-            .SetEase(EaseType).SetLoops(-1,LoopType.Yoyo); ;
+            .SetEase(EaseType).SetLoops(-1,LoopType.Yoyo).Play(); ;
 
         imgTouch.transform.DOLocalMoveX(30, 2f)
-            .SetEase(EaseType).SetLoops(-1, LoopType.Yoyo);
+            .SetEase(EaseType).SetLoops(-1, LoopType.Yoyo).Play();
 
         sequences.Append(DOTween.To(() => me.alpha,
                              (alpha) => me.alpha = alpha,

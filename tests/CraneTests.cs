@@ -80,6 +80,19 @@ public class CraneTests
     }
 
     [Fact]
+    public void SwipeTurnsTheCameraSphereAndDismissesTheHintShownAfterTheSideMove()
+    {
+        using var game = Open("Catcher");
+        game.Run("tap Canvas/StartButton", "press Canvas/MoveButton", "wait 0.1", "release Canvas/MoveButton", "wait 1");
+        Assert.True(Shown(game, "Canvas/Gesture"));
+        Assert.InRange(game.Find("Canvas/Gesture/Touch").transform.localPosition.x, 1f, 30f);
+        game.Run("drag CamSphere 100 0");
+        Assert.Equal(30f, game.Find("CamSphere").transform.eulerAngles.y, 2);
+        game.Run("press Canvas/MoveButton", "release Canvas/MoveButton", "wait 6", "tap Canvas/StartButton", "press Canvas/MoveButton", "release Canvas/MoveButton");
+        Assert.Null(game.Find("Canvas/Gesture"));
+    }
+
+    [Fact]
     public void PrizeSlippingOutOnTheWayUpGoesBackWithTheDropSound()
     {
         using var game = Open("Catcher");
