@@ -63,6 +63,14 @@ public class GameCenterAccess : MonoBehaviour
             mInstance = this;
         }
         DontDestroyOnLoad(this);
+        // Each name maps to an ID under the same prefix as highscoreID and doubleGetID.
+        string prefix = highscoreID.Substring(0, highscoreID.LastIndexOf('.') + 1);
+        achivementDic = new Dictionary<string, string>();
+        foreach (string name in new string[] { achive_first, achive_10prize, achive_100times, achive_100prize, achive_10diff,
+            achive_complete, achive_doubleget, achive_10doubleget, achive_savings, achive_savingsking })
+        {
+            achivementDic[name] = prefix + name;
+        }
     }
     /// <summary>
     /// 自分を消去する（デストラクタ）
@@ -124,6 +132,7 @@ public class GameCenterAccess : MonoBehaviour
         Debug.Log("Start report achievement");
 
         string achievement = AchivementString(name);
+        Social.ReportProgress(achievement, 100.0, success => Debug.Log("Report achievement " + achievement + ": " + success));
     }
 
     public void AchivementFirst()
@@ -183,6 +192,7 @@ public class GameCenterAccess : MonoBehaviour
         if (!isAuthenticated)
             return;
 
+        Social.ReportScore(score, highscoreID, success => Debug.Log("Report score " + score + ": " + success));
     }
 
     public void SendDoubleGet(int score)
@@ -190,16 +200,19 @@ public class GameCenterAccess : MonoBehaviour
         if (!isAuthenticated)
             return;
 
+        Social.ReportScore(score, doubleGetID, success => Debug.Log("Report double get " + score + ": " + success));
     }
 
     // show leaderboards
     public void ShowLeaderboard()
     {
+        Social.ShowLeaderboardUI();
     }
 
     // show achivement list
     public void ShowAchievements()
     {
+        Social.ShowAchievementsUI();
     }
 
     /// <summary>

@@ -216,7 +216,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void GameCenterToggleAsksSignInWhichIsRefused()
+    public void GameCenterSignsInReportsTheCatchAndShowsTheBoards()
     {
         using var game = Title();
         var log = new StringWriter();
@@ -225,14 +225,22 @@ public class TitleTests
         try
         {
             game.Run("tap Canvas/TopBar/Settings", "tap Sonota(Clone)/GameCenter", "tap Sonota(Clone)/Close");
+            Assert.Contains("Authenticated", log.ToString());
+            Assert.True(game.Find("Canvas/GameCenter").activeSelf);
+            Assert.True(game.Find("Canvas/Achievements").activeSelf);
+            game.Run("scene Catcher", "wait 4", "tap Canvas/StartButton", "press Canvas/MoveButton", "wait 0.1", "release Canvas/MoveButton",
+                "press Canvas/MoveButton", "wait 3.05", "release Canvas/MoveButton", "wait 4", "enter Catcher/Claw Items/ItemBox(Clone)",
+                "wait 7.5", "enter Machine/Goal Items/Dropped/ItemBox(Clone)", "wait 5", "tap Canvas/PrizeWaku/Next", "wait 3",
+                "tap Canvas/TopBar/Back", "wait 1");
+            log.GetStringBuilder().Clear();
+            game.Run("tap Canvas/GameCenter", "tap Canvas/Achievements");
         }
         finally
         {
             Console.SetError(stderr);
         }
-        Assert.Equal(1, PrefsManager.Instance.GameCenterOnOff());
-        Assert.True(game.Find("Canvas/GameCenter").activeSelf);
-        Assert.Contains("Failed to authenticate", log.ToString());
+        Assert.Matches(@"Leaderboards:\s+\S+\.highscore: 1\s+", log.ToString());
+        Assert.Matches(@"Achievements:\s+\S+\.achive_first: 100\s*$", log.ToString());
     }
 
     [Fact]

@@ -129,6 +129,7 @@ namespace UnityEngine
             Input.held.Clear();
             PlayerPrefs.path = null;
             Application.LastURL = null;
+            Social.Reset();
         }
 
         internal static void Register(GameObject g) => objects.Add(g);
