@@ -482,6 +482,7 @@ public class GameManager : MonoBehaviour {
         }
         // Marks the list as dirty so OnApplicationPause knows to save.
         blCountUpdate = true;
+        PrefsManager.Instance.saveMachinePrizeCount(selectedMachineID, PrefsManager.Instance.MachinePrizeCount(selectedMachineID) + 1);
         // Thresholds are checked on every catch, not only when first crossed, so reached
         // achievements are reported again each time.
         if (allCount >= 1)

@@ -68,6 +68,7 @@ public class PrefsManager
     public void saveMachineData(string csv) { PlayerPrefs.SetString("MachineData", csv); }
 
     public int MachinePrizeCount(int kind) { return PlayerPrefs.GetInt("MachinePrizeCount" + kind, 0); }
+    public void saveMachinePrizeCount(int kind, int count) { PlayerPrefs.SetInt("MachinePrizeCount" + kind, count); }
 
     // Number of distinct days the game has been started on (the first run counts as day 1).
     public int RunDayCount() { return PlayerPrefs.GetInt("RunDayCount", 0); }

@@ -90,6 +90,7 @@ public class SonotaCanvasController : MonoBehaviour
         txtLocalizeTitle.GetComponent<Text> ().text = GameManager.instance.LocalizedString("Info_Localize");
         btnJapanese.GetComponentInChildren<Text> (). text = GameManager.instance.LocalizedString("Info_JP");
         btnEnglish.GetComponentInChildren<Text> (). text = GameManager.instance.LocalizedString("Info_EN");
+        LabelGameCenter();
     }
 
 

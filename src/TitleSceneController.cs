@@ -128,6 +128,7 @@ public class TitleSceneController : MonoBehaviour {
             // AddBonusCoin.
             _msg = _msg + GameManager.instance.LocalizedString("DAY_Msg20") + "1000" + GameManager.instance.LocalizedString("DAY_Msg21");
             SelectDialogController.Show(GameManager.instance.LocalizedString("FIRST_Msg_Title"), null, _msg);
+            ShowGameCenterMsg();
             AddBonusCoin(1000);
             PrefsManager.Instance.saveGameVersion(Application.version);
             GameManager.instance.NewRandomGamePrize();

@@ -9,11 +9,11 @@ using Xunit;
 
 public class TitleTests
 {
-    // A game past its first run, on the title with the first-run dialog closed.
+    // A game past its first run, on the title with the first-run dialog closed and Game Center declined.
     static Game Title()
     {
         var game = new Game();
-        game.Run("wait 3", "tap SelectDialog(Clone)/OK");
+        game.Run("wait 3", "tap SelectDialog(Clone)/OK", "tap SelectDialog(Clone)/Cancel");
         return game;
     }
 
@@ -67,6 +67,7 @@ public class TitleTests
         using var game = Title();
         game.Run("tap Canvas/TopBar/Settings", "tap Sonota(Clone)/Japanese");
         Assert.Equal(GameManager.instance.localizedStrings["Info_Title"], Text(game, "Sonota(Clone)/Title"));
+        Assert.Equal("オフ", Text(game, "Sonota(Clone)/GameCenter/Text"));
         game.Run("tap Sonota(Clone)/English");
         Assert.Equal(GameManager.instance.localizedStringsEn["Info_Title"], Text(game, "Sonota(Clone)/Title"));
         Assert.Equal(GameManager.instance.localizedStringsEn["Info_Close"], Text(game, "Sonota(Clone)/Close/Text"));
@@ -205,12 +206,17 @@ public class TitleTests
     }
 
     [Fact]
-    public void GameCenterButtonsFollowStoredChoice()
+    public void FirstRunAsksForGameCenterOnceAndLaterLaunchesFollowTheAnswer()
     {
-        using var game = Title();
-        Assert.False(game.Find("Canvas/GameCenter").activeSelf);
-        PrefsManager.Instance.saveGameCenterOnOff(1);
+        using var game = new Game();
+        game.Run("wait 3");
+        var dialogs = Player.RootObjects().Where(g => g.name == "SelectDialog(Clone)").Select(g => g.transform.Find("Title").GetComponent<Text>().text);
+        Assert.Equal(new[] { L("FIRST_Msg_Title"), L("GC_Msg_Title") }, dialogs);
+        game.Run("tap SelectDialog(Clone)/OK", "tap SelectDialog(Clone)/OK");
+        Assert.True(game.Find("Canvas/GameCenter").activeSelf);
+        Assert.True(game.Find("Canvas/Achievements").activeSelf);
         Relaunch(game);
+        Assert.Null(game.Find("SelectDialog(Clone)"));
         Assert.True(game.Find("Canvas/GameCenter").activeSelf);
         Assert.True(game.Find("Canvas/Achievements").activeSelf);
     }
