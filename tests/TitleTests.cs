@@ -9,11 +9,11 @@ using Xunit;
 
 public class TitleTests
 {
-    // A game past its first run, on the title with the first-run dialog closed.
+    // A game past its first run, on the title with the first-run dialog closed and Game Center declined.
     static Game Title()
     {
         var game = new Game();
-        game.Run("wait 3", "tap SelectDialog(Clone)/OK");
+        game.Run("wait 3", "tap SelectDialog(Clone)/OK", "tap SelectDialog(Clone)/Cancel");
         return game;
     }
 
@@ -67,6 +67,7 @@ public class TitleTests
         using var game = Title();
         game.Run("tap Canvas/TopBar/Settings", "tap Sonota(Clone)/Japanese");
         Assert.Equal(GameManager.instance.localizedStrings["Info_Title"], Text(game, "Sonota(Clone)/Title"));
+        Assert.Equal("オフ", Text(game, "Sonota(Clone)/GameCenter/Text"));
         game.Run("tap Sonota(Clone)/English");
         Assert.Equal(GameManager.instance.localizedStringsEn["Info_Title"], Text(game, "Sonota(Clone)/Title"));
         Assert.Equal(GameManager.instance.localizedStringsEn["Info_Close"], Text(game, "Sonota(Clone)/Close/Text"));
@@ -205,18 +206,23 @@ public class TitleTests
     }
 
     [Fact]
-    public void GameCenterButtonsFollowStoredChoice()
+    public void FirstRunAsksForGameCenterOnceAndLaterLaunchesFollowTheAnswer()
     {
-        using var game = Title();
-        Assert.False(game.Find("Canvas/GameCenter").activeSelf);
-        PrefsManager.Instance.saveGameCenterOnOff(1);
+        using var game = new Game();
+        game.Run("wait 3");
+        var dialogs = Player.RootObjects().Where(g => g.name == "SelectDialog(Clone)").Select(g => g.transform.Find("Title").GetComponent<Text>().text);
+        Assert.Equal(new[] { L("FIRST_Msg_Title"), L("GC_Msg_Title") }, dialogs);
+        game.Run("tap SelectDialog(Clone)/OK", "tap SelectDialog(Clone)/OK");
+        Assert.True(game.Find("Canvas/GameCenter").activeSelf);
+        Assert.True(game.Find("Canvas/Achievements").activeSelf);
         Relaunch(game);
+        Assert.Null(game.Find("SelectDialog(Clone)"));
         Assert.True(game.Find("Canvas/GameCenter").activeSelf);
         Assert.True(game.Find("Canvas/Achievements").activeSelf);
     }
 
     [Fact]
-    public void GameCenterToggleAsksSignInWhichIsRefused()
+    public void GameCenterSignsInReportsTheCatchAndShowsTheBoards()
     {
         using var game = Title();
         var log = new StringWriter();
@@ -225,14 +231,22 @@ public class TitleTests
         try
         {
             game.Run("tap Canvas/TopBar/Settings", "tap Sonota(Clone)/GameCenter", "tap Sonota(Clone)/Close");
+            Assert.Contains("Authenticated", log.ToString());
+            Assert.True(game.Find("Canvas/GameCenter").activeSelf);
+            Assert.True(game.Find("Canvas/Achievements").activeSelf);
+            game.Run("scene Catcher", "wait 4", "tap Canvas/StartButton", "press Canvas/MoveButton", "wait 0.1", "release Canvas/MoveButton",
+                "press Canvas/MoveButton", "wait 3.05", "release Canvas/MoveButton", "wait 4", "enter Catcher/Claw Items/ItemBox(Clone)",
+                "wait 7.5", "enter Machine/Goal Items/Dropped/ItemBox(Clone)", "wait 5", "tap Canvas/PrizeWaku/Next", "wait 3",
+                "tap Canvas/TopBar/Back", "wait 1");
+            log.GetStringBuilder().Clear();
+            game.Run("tap Canvas/GameCenter", "tap Canvas/Achievements");
         }
         finally
         {
             Console.SetError(stderr);
         }
-        Assert.Equal(1, PrefsManager.Instance.GameCenterOnOff());
-        Assert.True(game.Find("Canvas/GameCenter").activeSelf);
-        Assert.Contains("Failed to authenticate", log.ToString());
+        Assert.Matches(@"Leaderboards:\s+\S+\.highscore: 1\s+", log.ToString());
+        Assert.Matches(@"Achievements:\s+\S+\.achive_first: 100\s*$", log.ToString());
     }
 
     [Fact]
