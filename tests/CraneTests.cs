@@ -141,12 +141,7 @@ public class CraneTests
     static Game AllTaken()
     {
         var game = Open("Catcher");
-        for (int i = 0; i < 5; i++)
-        {
-            StartAndDrop(game);
-            game.Run("wait 4", "enter Catcher/Claw Items/ItemBox(Clone)", "wait 7.5", "enter Machine/Goal Items/Dropped/ItemBox(Clone)",
-                "wait 5", "tap Canvas/PrizeWaku/Next", "wait 3");
-        }
+        for (int i = 0; i < 5; i++) game.CatchAPrize();
         game.Run("wait 2");
         return game;
     }

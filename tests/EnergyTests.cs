@@ -6,14 +6,14 @@ using Xunit;
 
 public class EnergyTests
 {
-    // After the title, the stored energy and coins are set and the Catcher scene opens with its start button.
-    static Game Catcher(int energy, long coins)
+    // After the title, the stored energy and coins are set and the crane scene opens with its start button.
+    static Game Catcher(int energy, long coins, string scene = "Catcher")
     {
         var game = new Game();
         game.Run("wait 3");
         PrefsManager.Instance.saveEnergyPoint(energy);
         PrefsManager.Instance.saveCoinCount(coins);
-        game.Run("scene Catcher", "wait 4");
+        game.Run("scene " + scene, "wait 4");
         return game;
     }
 
@@ -95,10 +95,8 @@ public class EnergyTests
     [Fact]
     public void BallMachineOpensTheSameFilledWindowAndItsCloseBringsBackBack()
     {
-        using var game = new Game();
-        game.Run("wait 3");
-        PrefsManager.Instance.saveEnergyPoint(3);
-        game.Run("scene CatcherBall", "wait 4", "tap Canvas/StartButton");
+        using var game = Catcher(3, 1000, "CatcherBall");
+        game.Run("tap Canvas/StartButton");
         Assert.Equal("START", Text(game, "Canvas/StartButton/Texts/Title"));
         Assert.Equal("10", Text(game, "NeedEnergy(Clone)/PointEne"));
         game.Run("tap NeedEnergy(Clone)/Close");

@@ -43,10 +43,8 @@ public class SelectTests
     {
         using var game = new Game();
         game.Run("wait 3", "scene Catcher", "wait 4");
-        for (int i = 0; i < 2; i++)
-            game.Run("tap Canvas/StartButton", "press Canvas/MoveButton", "release Canvas/MoveButton", "press Canvas/MoveButton", "release Canvas/MoveButton",
-                "wait 4", "enter Catcher/Claw Items/ItemBox(Clone)", "wait 7.5", "enter Machine/Goal Items/Dropped/ItemBox(Clone)", "wait 5",
-                "tap Canvas/PrizeWaku/Next", "wait 3");
+        game.CatchAPrize();
+        game.CatchAPrize();
         game.Restart();
         game.Run("wait 3", "scene Select", "wait 1");
         Assert.Contains("countText \"2 pcs\"", game.Run("show Canvas/MachineScroll/Content/Machine0"));

@@ -30,6 +30,15 @@ public class Game : IDisposable
         return output.ToString();
     }
 
+    // One Catcher round from its start button: both moves released at once, the first box caught, carried to the goal,
+    // revealed, and Next tapped.
+    public void CatchAPrize()
+    {
+        Run("tap Canvas/StartButton", "press Canvas/MoveButton", "release Canvas/MoveButton", "press Canvas/MoveButton", "release Canvas/MoveButton",
+            "wait 4", "enter Catcher/Claw Items/ItemBox(Clone)", "wait 7.5", "enter Machine/Goal Items/Dropped/ItemBox(Clone)", "wait 5",
+            "tap Canvas/PrizeWaku/Next", "wait 3");
+    }
+
     public GameObject Find(string path)
     {
         return Host.Find(path);

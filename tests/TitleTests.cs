@@ -234,10 +234,9 @@ public class TitleTests
             Assert.Contains("Authenticated", log.ToString());
             Assert.True(game.Find("Canvas/GameCenter").activeSelf);
             Assert.True(game.Find("Canvas/Achievements").activeSelf);
-            game.Run("scene Catcher", "wait 4", "tap Canvas/StartButton", "press Canvas/MoveButton", "wait 0.1", "release Canvas/MoveButton",
-                "press Canvas/MoveButton", "wait 3.05", "release Canvas/MoveButton", "wait 4", "enter Catcher/Claw Items/ItemBox(Clone)",
-                "wait 7.5", "enter Machine/Goal Items/Dropped/ItemBox(Clone)", "wait 5", "tap Canvas/PrizeWaku/Next", "wait 3",
-                "tap Canvas/TopBar/Back", "wait 1");
+            game.Run("scene Catcher", "wait 4");
+            game.CatchAPrize();
+            game.Run("tap Canvas/TopBar/Back", "wait 1");
             log.GetStringBuilder().Clear();
             game.Run("tap Canvas/GameCenter", "tap Canvas/Achievements");
         }
