@@ -22,7 +22,11 @@ namespace UnityEngine
             get { return parentField; }
             set { SetParent(value, true); }
         }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+        // Walks the live children by index, as the engine does: a child moved out while walking shifts the rest down one.
+        public IEnumerator GetEnumerator()
+        {
+            for (int i = 0; i < children.Count; i++) yield return children[i];
+        }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
