@@ -36,27 +36,12 @@ public class AllPrizeCanvasController : MonoBehaviour
             indexNum++;
         }
 
-        // Each listener captures a literal index, so a tap maps straight to its btns slot.
-        btns[0].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(0));
-        btns[1].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(1));
-        btns[2].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(2));
-        btns[3].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(3));
-        btns[4].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(4));
-        btns[5].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(5));
-        btns[6].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(6));
-        btns[7].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(7));
-        btns[8].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(8));
-        btns[9].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(9));
-        btns[10].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(10));
-        btns[11].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(11));
-        btns[12].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(12));
-        btns[13].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(13));
-        btns[14].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(14));
-        btns[15].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(15));
-        btns[16].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(16));
-        btns[17].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(17));
-        btns[18].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(18));
-        btns[19].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(19));
+        // Each listener captures its own copy of the index, so a tap maps straight to its btns slot.
+        for (int i = 0; i < max; i++)
+        {
+            int number = i;
+            btns[i].GetComponent<Button>().onClick.AddListener(() => ButtonTapped(number));
+        }
 
         int getCount = 0;
         int getProbCount = 0;

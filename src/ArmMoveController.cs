@@ -38,7 +38,7 @@ public class ArmMoveController : MonoBehaviour
 
     void Start()
     {
-        catcherDefaultPosition = catcher.transform.position;
+        catcherDefaultPosition = catcher.transform.localPosition;
     }
 
     //----------------------------------------------------------
@@ -50,11 +50,9 @@ public class ArmMoveController : MonoBehaviour
             // Fraction of rail already covered; the tween time scales with what remains, keeping
             // speed at one unit per second. At x = 0.2: (0.2+1.1)/2.6 = 0.5, so the move takes 1.3
             // seconds.
-            float currentDis = (catcher.transform.position.x - (-1.1f)) / 2.6f;         // 移動距離（横）横のレールの距離は　-1.1 ~ 1.5 なので、2.6f
+            float currentDis = (catcher.transform.localPosition.x - (-1.1f)) / 2.6f;         // 移動距離（横）横のレールの距離は　-1.1 ~ 1.5 なので、2.6f
             float moveDis = (1-currentDis);
             if (moveDis != 0) {
-                // The end is local 1.1 while the fraction uses world X, so the two agree only if
-                // the parent does not offset X.
                 tmp = catcher.transform.DOLocalMoveX(1.1f, 2.6f*moveDis);
                 tmp.SetEase(Ease.Linear);
                 tmp.Play();
@@ -63,7 +61,7 @@ public class ArmMoveController : MonoBehaviour
         else {
             arm_state = ARM_SCENE.MOVE_FORWORD;
             // Same rule forward: at z = 0.36, (0.36+1.64)/4 = 0.5, so 2 seconds remain.
-            float currentDis = (catcher.transform.position.z - (-1.64f)) / 4f;          // 移動距離（奥・手前）奥手前のレールの距離は　-1.64f ~ 2.36 なので、4f
+            float currentDis = (catcher.transform.localPosition.z - (-1.64f)) / 4f;          // 移動距離（奥・手前）奥手前のレールの距離は　-1.64f ~ 2.36 なので、4f
             float moveDis = (1-currentDis);
             if (moveDis != 0) {
                 tmp = catcher.transform.DOLocalMoveZ(1.64f, 4f*moveDis);

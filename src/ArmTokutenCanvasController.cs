@@ -61,7 +61,7 @@ public class ArmTokutenCanvasController : MonoBehaviour
             }
         }
         if (returnObj == null) {
-            returnObj = Instantiate(coinBasePrefav, coinParent.transform);
+            returnObj = Instantiate(coinBasePrefav, uiCanvas.gameObject.transform);
             returnObj.gameObject.SetActive(false);
             coinList.Add(returnObj);
         }
@@ -163,7 +163,7 @@ public class ArmTokutenCanvasController : MonoBehaviour
 
         txt.gameObject.SetActive(true);
 
-        DOTween.Sequence()
+        Sequence seq = DOTween.Sequence()
             .Append(
                 cg.DOFade(1f, 1f)
             )
@@ -182,13 +182,14 @@ public class ArmTokutenCanvasController : MonoBehaviour
             .Play();
 
         // Hides at 2 seconds, before the 3-second fade ends, so the object may return to the pool
-        // early.
-        StartCoroutine( HideItem(obj) );
+        // early; its sequence is killed then, so it cannot hide the object's next use.
+        StartCoroutine( HideItem(obj, seq) );
     }
 
-    IEnumerator HideItem(GameObject obj)
+    IEnumerator HideItem(GameObject obj, Sequence seq)
     {
         yield return new WaitForSeconds(2);
+        seq.Kill();
         obj.SetActive(false);
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -136,7 +137,7 @@ public class BallArmCatchController : MonoBehaviour
   /// </summary>
   public void MoveToItemsFolder()
   {
-    foreach (Transform child in catchedFolder.transform)
+    foreach (Transform child in catchedFolder.transform.Cast<Transform>().ToList())
     {
       child.transform.parent = itemsFolder.transform;
     }

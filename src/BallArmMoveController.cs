@@ -41,8 +41,8 @@ public class BallArmMoveController : MonoBehaviour
   {
    firstPos = moveTarget.transform.localPosition;
 
-    // World Y at start is the rise height; the lowering tween goes 1.097 below it.
-    catcherDefaultPosition = moveTarget.transform.position;
+    // Local Y at start is the rise height; the lowering tween goes 1.097 below it.
+    catcherDefaultPosition = moveTarget.transform.localPosition;
   }
 
   void Update()
@@ -55,7 +55,7 @@ public class BallArmMoveController : MonoBehaviour
 	// drift at rest.
 	direction.Normalize();
 	
-	moveTarget.transform.Translate(direction * moveSpeed * Time.deltaTime);
+	moveTarget.transform.Translate(direction * moveSpeed * Time.deltaTime, Space.World);
   }
 
   public void MoveCatchStart()

@@ -359,7 +359,7 @@ public class CatcherManager : MonoBehaviour {
 
             // 複数取りボーナス
             gettedCount++;
-            if ( gettedCount >= 2 )
+            if ( gettedCount == 2 )
             {
                 GameCenterAccess.instance.AchivementDoubleget();
                 int cnt = PrefsManager.Instance.DoubleCount();

@@ -161,9 +161,8 @@ public class EneTimerUIController : MonoBehaviour
                 }
                 eneCurrentImage();
                 PrefsManager.Instance.saveEnergyPoint(eneCurrentPoint);
-                // Prefs get the current time, while the in-memory lastRecoveryTick keeps the
-                // partial interval.
-                PrefsManager.Instance.saveLastRecoveryTime(GameManager.instance.baseTimeTick);
+                // Prefs get the last recovery, so the partial interval is kept across restarts.
+                PrefsManager.Instance.saveLastRecoveryTime(GameManager.instance.lastRecoveryTick);
             }
             else
             {

@@ -124,8 +124,9 @@ public class FadeFunc : MonoBehaviour {
 		// Goes from the given color to the same color at zero alpha.
 		this.fromColor = toColor = color;
 		this.toColor = new Color(this.fromColor.r,this.fromColor.g,this.fromColor.b,0);
+		this.isFadeIn = true;
 		this.isUnscaled = true;
-		StartCoroutine("FadeAction");
+		StartSequence("FadeAction");
 	}
 
 	/// <summary>
@@ -134,10 +135,11 @@ public class FadeFunc : MonoBehaviour {
 	public void FadeIn(Color color, float time)
 	{
         this.isFadeIn = true;
+		this.isUnscaled = false;
 		this.fadeTime = time;
 		this.fromColor = toColor = color;
 		this.toColor = new Color(this.fromColor.r,this.fromColor.g,this.fromColor.b,0);
-		StartCoroutine("FadeAction");
+		StartSequence("FadeAction");
 	}
 
 	//フェードアウトの開始
@@ -147,9 +149,9 @@ public class FadeFunc : MonoBehaviour {
 		this.fromColor = toColor = color;
 		this.fromColor = new Color(this.fromColor.r,this.fromColor.g,this.fromColor.b,0);
 		this.isFadeIn = false;
+		this.isUnscaled = false;
 		this.isFading = true;
-        // Fade-outs go through StartSequence, while fade-ins use plain StartCoroutine and are not
-        // tracked there.
+        // Every fade goes through StartSequence, so a new one stops the one still running.
         StartSequence("FadeAction");
 	}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using UnityEngine.UI;
 using TMPro;
@@ -210,7 +211,7 @@ public class MissionArmCatchController : MonoBehaviour
     /// </summary>
     public void MoveToItemsFolder()
     {
-        foreach(Transform childCol in catchedFolder.transform)
+        foreach(Transform childCol in catchedFolder.transform.Cast<Transform>().ToList())
         {
             Component c = childCol;
             CatchedItemMoveController cimc = c.gameObject.GetComponent<CatchedItemMoveController>();

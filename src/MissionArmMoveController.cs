@@ -31,7 +31,7 @@ public class MissionArmMoveController : MonoBehaviour
 
     void Start()
     {
-        catcherDefaultPosition = catcher.transform.position;
+        catcherDefaultPosition = catcher.transform.localPosition;
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ public class MissionArmMoveController : MonoBehaviour
             // d is the part of the span still left to cover, so the speed stays constant. With a
             // 2.6 span from -1.1 to 1.5 it would read x=0.2 → d=0.5 → 1.3 s; the tween itself
             // targets 1.1.
-            float d = 1 - (catcher.transform.position.x + 1.1f) / 2.6f;
+            float d = 1 - (catcher.transform.localPosition.x + 1.1f) / 2.6f;
             if (d != 0)
             {
                 tmp = catcher.transform.DOLocalMoveX(1.1f, 2.6f * d).SetEase(Ease.Linear);
@@ -54,7 +54,7 @@ public class MissionArmMoveController : MonoBehaviour
         else {
             // Same idea on z with a span of 4 starting at -1.64; at z=0.36, d=0.5 and the move
             // takes 2 s.
-            float d = 1 - (catcher.transform.position.z + 1.64f) / 4f;
+            float d = 1 - (catcher.transform.localPosition.z + 1.64f) / 4f;
             if (d != 0)
             {
                 tmp = catcher.transform.DOLocalMoveZ(1.64f, 4f * d).SetEase(Ease.Linear);

@@ -155,9 +155,9 @@ public class SelectMachineScrollController : MonoBehaviour
     {
         float position = Mathf.Abs(scrollContent.transform.localPosition.x);
 
-        // Hides the prize list while the view sits more than 10 units away from a column edge,
-        // which is during scrolling.
-        if (position % rowWidth > 10f) {
+        // Hides the prize list while the view sits more than 10 units away from a column edge on
+        // either side, which is during scrolling.
+        if (position % rowWidth > 10f && position % rowWidth < rowWidth - 10f) {
             prizeScrollContent.SetActive(false);
         } else {
             //あんまりいい処理じゃない

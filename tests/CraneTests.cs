@@ -63,6 +63,24 @@ public class CraneTests
         Assert.Equal("Title", SceneManager.GetActiveScene().name);
     }
 
+    [Fact]
+    public void ClawUnderAnOffsetParentDropsFromAndReturnsToWhereItStarted()
+    {
+        using var game = new Game();
+        game.Run("wait 3", "scene Catcher");
+        var catcher = game.Find("Catcher").transform;
+        var rig = new GameObject("Rig").transform;
+        rig.position = new Vector3(0.5f, 1, 0);
+        catcher.parent = rig;
+        var home = catcher.position;
+        game.Run("wait 4");
+        StartAndDrop(game);
+        game.Run("wait 3.5");
+        Assert.Equal(home.y - 1.062f, catcher.position.y, 2);
+        game.Run("wait 8.5");
+        Assert.True((catcher.position - home).magnitude < 1e-3f, catcher.position.ToString());
+    }
+
     [Theory]
     [InlineData(0.03f, 0.01f, "001500", "Perfect!")]
     [InlineData(0.05f, 0.01f, "001300", "Good!")]
@@ -135,6 +153,11 @@ public class CraneTests
         Assert.Equal("001100", Text(game, "Canvas/TopBar/Coin"));
         Assert.False(jewel.activeSelf);
         Assert.False(jewel.GetComponent<ItemJewelController>().myStatus.blExist);
+        // Points shown after the first text went back to the pool keep their own full time.
+        game.Run("wait 2.5");
+        game.Find("Canvas/Tokuten").GetComponent<ArmTokutenCanvasController>().ShowTokuten(300);
+        game.Run("wait 1");
+        Assert.Contains("\"+300\"", game.Run("show Canvas/Tokuten"));
     }
 
     // Five rounds, each catching the next box; then the jewels are collected and the refresh dialog asks.
@@ -194,15 +217,33 @@ public class CraneTests
         Assert.InRange(crane.position.x, 0.95f, 1.1f);
         Assert.Equal(0, crane.position.z, 4);
         Assert.Equal(25, PrefsManager.Instance.EnergyPoint());
-        game.Run("tap Canvas/MoveButton", "wait 2.5", "enter BallCrane/Claw Balls/Ball1", "wait 6");
+        game.Run("tap Canvas/MoveButton", "wait 2.5", "enter BallCrane/Claw Balls/Ball1", "enter BallCrane/Claw Balls/Ball2", "wait 6");
         Assert.Equal(game.Find("BallCrane/Claw/Catched").transform, ball.parent);
         Assert.Equal(1.5f, crane.position.y, 3);
         game.Run("tap Canvas/MoveButton");
         Assert.Equal(game.Find("Balls").transform, ball.parent);
+        Assert.Equal(game.Find("Balls").transform, game.Find("Balls/Ball2").transform.parent);
         game.Run("wait 2");
         Assert.True(Shown(game, "Canvas/StartButton"));
         game.Run("tap Canvas/TopBar/Back", "wait 1");
         Assert.Equal("Select", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void BallCraneUnderATurnedRaisedParentMovesAlongItsOwnAxesAndLowersFromItsHeight()
+    {
+        using var game = new Game();
+        game.Run("wait 3", "scene CatcherBall");
+        var crane = game.Find("BallCrane").transform;
+        var rig = new GameObject("Rig").transform;
+        crane.parent = rig;
+        rig.position = new Vector3(0, 1, 0);
+        rig.rotation = Quaternion.Euler(0, 90, 0);
+        game.Run("wait 4", "tap Canvas/StartButton", "drag Canvas/Joystick 100 0", "wait 1", "release Canvas/Joystick");
+        Assert.Equal(0, crane.position.x, 3);
+        Assert.InRange(crane.position.z, -0.55f, -0.45f);
+        game.Run("tap Canvas/MoveButton", "wait 2.5");
+        Assert.Equal(2.5f - 1.097f, crane.position.y, 3);
     }
 
     [Fact]
@@ -216,8 +257,11 @@ public class CraneTests
         Assert.Equal(-60, game.Find("Catcher/Claw/RightArm").GetComponent<HingeJoint>().limits.min, 3);
         game.Run("wait 2", "enter Catcher/Claw Capsules/Capsule(Clone)", "wait 3.5");
         Assert.Equal("002000", Text(game, "Canvas/TopBar/Coin"));
-        game.Run("wait 7");
+        // A second capsule taken in on the way up is carried too, and both are let go at the goal.
+        game.Run("enter Catcher/Claw \"Capsules/Capsule(Clone)#2\"", "wait 7");
         Assert.True(Shown(game, "Canvas/StartButton"));
+        Assert.Equal(5, game.Find("Capsules").GetComponentsInChildren<ItemCapsuleController>().Length);
+        Assert.Empty(game.Find("Capsules").GetComponentsInChildren<CatchedItemMoveController>());
         game.Run("tap Canvas/TopBar/Back", "wait 1");
         Assert.Equal("Select", SceneManager.GetActiveScene().name);
     }
@@ -262,6 +306,9 @@ public class CraneTests
         Assert.True(Near(new Vector2(0, 0.5f), stick.inputVector));
         game.Run("wait 1");
         Assert.Equal(1, player.position.z, 1);
+        player.rotation = Quaternion.Euler(0, 90, 0);
+        game.Run("wait 1");
+        Assert.Equal(1, player.position.x, 1);
         stick.OnPointerUp(new PointerEventData(null));
         Assert.False(stick.background.gameObject.activeSelf);
         Assert.True(Near(Vector2.zero, stick.inputVector));

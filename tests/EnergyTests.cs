@@ -46,9 +46,9 @@ public class EnergyTests
     }
 
     [Theory]
-    [InlineData(10, 20)]
-    [InlineData(28, 30)]
-    public void TimeAwayRefillsFiveEach180SecondsNeverPastMax(int before, int after)
+    [InlineData(10, 20, 40)]
+    [InlineData(28, 30, 220)]
+    public void TimeAwayRefillsFiveEach180SecondsNeverPastMax(int before, int after, int secondsKept)
     {
         using var game = new Game();
         PrefsManager.Instance.saveEnergyPoint(before);
@@ -56,6 +56,8 @@ public class EnergyTests
         game.Restart();
         game.Run("wait 3");
         Assert.Equal(after, PrefsManager.Instance.EnergyPoint());
+        // The part of an interval not yet refilled stays saved for the next launch.
+        Assert.InRange(DateTime.Now.Ticks - PrefsManager.Instance.LastRecoveryTime(), (secondsKept - 5) * TimeSpan.TicksPerSecond, (secondsKept + 5) * TimeSpan.TicksPerSecond);
     }
 
     [Fact]

@@ -78,6 +78,12 @@ public class HelperTests
         Assert.InRange(Drawn().a, 0.3f, 0.7f);
         game.Run("wait 0.5");
         Assert.Equal(new Color(1, 0, 0, 1), Drawn());
+        // Disposed before its fade-out ends, the handle still fades in over the whole time.
+        handle = new FadeHandle(Color.white, 0.5f);
+        game.Run("wait 0.2");
+        handle.Dispose();
+        game.Run("wait 0.35");
+        Assert.InRange(Drawn().a, 0.2f, 0.45f);
     }
 
     [Fact]

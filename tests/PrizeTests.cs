@@ -144,6 +144,23 @@ public class PrizeTests
         Assert.Equal(1, GameManager.instance.selectedPrizeItem.id);
     }
 
+    [Theory]
+    [InlineData(18)]
+    [InlineData(21)]
+    public void GridOfAnyLengthCountsAndSelectsItsLastCell(int count)
+    {
+        using var game = WithCounts("0,0,1,2\n");
+        var items = GameManager.instance.dollDataList.prizeitems;
+        var owned = items.Find(p => p.id == 1);
+        items.Remove(owned);
+        while (items.Count >= count) items.RemoveAt(items.Count - 1);
+        while (items.Count < count - 1) items.Add(items[0]);
+        items.Add(owned);
+        Assert.Contains("(1/" + count + ")", game.Run("scene PrizeList", "wait 1", "show AllPrizeCanvas/Comp"));
+        Cells(game, "AllPrizeCanvas/Scroll/Content")[count - 1].GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(1, GameManager.instance.selectedPrizeItem.id);
+    }
+
     [Fact]
     public void UnownedGridCellsHideTheirPrizeAndDoNotSelect()
     {

@@ -63,6 +63,10 @@ public class SelectTests
         game.Run("drag Canvas/MachineScroll -110 0", "wait 1");
         Assert.Equal(-220, StripX(game));
         Assert.Equal(1, game.Find("Canvas/MachineScroll").GetComponent<SelectMachineScrollController>().currentMachine);
+        // Resting a fraction short of the column still counts as on it.
+        game.Find("Canvas/MachineScroll/Content").transform.localPosition = new Vector3(-219.99f, 0, 0);
+        game.Run("wait 0.1");
+        Assert.True(game.Find("Canvas/PrizeScroll/Content").activeSelf);
     }
 
     [Fact]
