@@ -63,17 +63,25 @@ public class CraneTests
         Assert.Equal("Title", SceneManager.GetActiveScene().name);
     }
 
+    // The scene opened with the object at PATH put under a parent placed and turned so, before its Start runs; then its intro.
+    static Game UnderParent(string scene, string path, Vector3 position, float turn)
+    {
+        var game = new Game();
+        game.Run("wait 3", "scene " + scene);
+        var rig = new GameObject("Rig").transform;
+        game.Find(path).transform.parent = rig;
+        rig.position = position;
+        rig.rotation = Quaternion.Euler(0, turn, 0);
+        game.Run("wait 4");
+        return game;
+    }
+
     [Fact]
     public void ClawUnderAnOffsetParentDropsFromAndReturnsToWhereItStarted()
     {
-        using var game = new Game();
-        game.Run("wait 3", "scene Catcher");
-        var catcher = game.Find("Catcher").transform;
-        var rig = new GameObject("Rig").transform;
-        rig.position = new Vector3(0.5f, 1, 0);
-        catcher.parent = rig;
+        using var game = UnderParent("Catcher", "Catcher", new Vector3(0.5f, 1, 0), 0);
+        var catcher = game.Find("Rig/Catcher").transform;
         var home = catcher.position;
-        game.Run("wait 4");
         StartAndDrop(game);
         game.Run("wait 3.5");
         Assert.Equal(home.y - 1.062f, catcher.position.y, 2);
@@ -232,14 +240,9 @@ public class CraneTests
     [Fact]
     public void BallCraneUnderATurnedRaisedParentMovesAlongItsOwnAxesAndLowersFromItsHeight()
     {
-        using var game = new Game();
-        game.Run("wait 3", "scene CatcherBall");
-        var crane = game.Find("BallCrane").transform;
-        var rig = new GameObject("Rig").transform;
-        crane.parent = rig;
-        rig.position = new Vector3(0, 1, 0);
-        rig.rotation = Quaternion.Euler(0, 90, 0);
-        game.Run("wait 4", "tap Canvas/StartButton", "drag Canvas/Joystick 100 0", "wait 1", "release Canvas/Joystick");
+        using var game = UnderParent("CatcherBall", "BallCrane", new Vector3(0, 1, 0), 90);
+        var crane = game.Find("Rig/BallCrane").transform;
+        game.Run("tap Canvas/StartButton", "drag Canvas/Joystick 100 0", "wait 1", "release Canvas/Joystick");
         Assert.Equal(0, crane.position.x, 3);
         Assert.InRange(crane.position.z, -0.55f, -0.45f);
         game.Run("tap Canvas/MoveButton", "wait 2.5");
