@@ -1,4 +1,4 @@
-// Tests of job 13: game over, message window, spring hair, fade handle, persistent objects, tap mark, popups, hint, safe area, hinge arms, small helpers.
+// Tests of the helpers: game over, message window, spring hair, fade handle, persistent objects, tap mark, popups, hint, safe area, hinge arms, small helpers.
 using System;
 using System.IO;
 using System.Linq;

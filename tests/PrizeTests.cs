@@ -1,4 +1,4 @@
-// Tests of the prize screens and prize counts (jobs 9-11): collection, browser, all-prize grid, saving the counts.
+// Tests of the prize screens and prize counts: collection, browser, all-prize grid, saving the counts.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Tests of the machine select screen (job 8): the snapping strip, today's sets per machine, start and back.
+// Tests of the machine select screen: the snapping strip, today's sets per machine, start and back.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

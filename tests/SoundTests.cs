@@ -1,4 +1,4 @@
-// Tests of job 12: BGM per scene and crane event through AppSound over SoundManager, effects, group modes, fades, mixer volumes.
+// Tests of sound: BGM per scene and crane event through AppSound over SoundManager, effects, group modes, fades, mixer volumes.
 using System;
 using System.Linq;
 using UnityEngine;

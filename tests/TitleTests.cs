@@ -1,4 +1,4 @@
-// Tests of jobs 1-3: boot and the title bonuses, the title menu, the settings window, and the rules they rest on.
+// Tests of boot and the title bonuses, the title menu, the settings window, and the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
