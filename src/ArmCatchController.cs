@@ -219,13 +219,12 @@ public class ArmCatchController: MonoBehaviour {
         }
 
         foreach(Transform child in children) {
-            Component comp = (Component)child;
             // Every child of catchedFolder is expected to carry a CatchedItemMoveController.
-            CatchedItemMoveController cimc = (CatchedItemMoveController)comp.gameObject.GetComponent<CatchedItemMoveController>();
+            CatchedItemMoveController cimc = child.gameObject.GetComponent<CatchedItemMoveController>();
             cimc.blMove = false;
             Destroy(cimc);
 
-            comp.transform.parent = itemsFolder.transform;
+            child.transform.parent = itemsFolder.transform;
         }
         targetList.Clear();
     }

@@ -284,58 +284,54 @@ public class GameManager : MonoBehaviour {
 
     public string PrizeSeriesName(PrizeItem item)
     {
-        string prizeName;
+        string seriesName;
         if (isJapanese())
         {
-            prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).name;
+            seriesName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).name;
         }
         else
         {
-            prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).nameEn;
+            seriesName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).nameEn;
         }
-        return prizeName;
+        return seriesName;
     }
 
     public string PrizeCompanyName(PrizeItem item)
     {
-        string prizeName;
+        string companyName;
         if (isJapanese())
         {
-            prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).company;
+            companyName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).company;
         }
         else
         {
-            prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).companyEn;
+            companyName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).companyEn;
         }
-        return prizeName;
+        return companyName;
     }
 
     public string PrizeURL(PrizeItem item)
     {
-        string prizeName;
-        prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).url;
-        return prizeName;
+        return seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).url;
     }
 
     public string PrizeGoodsName(PrizeItem item)
     {
-        string prizeName;
+        string goodsName;
         if (isJapanese())
         {
-            prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).goods;
+            goodsName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).goods;
         }
         else
         {
-            prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).goodsEn;
+            goodsName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).goodsEn;
         }
-        return prizeName;
+        return goodsName;
     }
 
     public string PrizeGoodsURL(PrizeItem item)
     {
-        string prizeName;
-        prizeName = seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).goodsUrl;
-        return prizeName;
+        return seriesList.prizeseries.Find(x => x.seriesNo == item.seriesNo).goodsUrl;
     }
 
     public List<PrizeSetData> TodaysPrize(int machine)
@@ -450,7 +446,7 @@ public class GameManager : MonoBehaviour {
         int allCount = 0;
         int counter = 0;
 
-        bool isFirst = false;
+        bool found = false;
         // The id check runs before the count check, so the entry just caught is already included
         // in counter and allCount.
         for (int i = 0; i < prizeCountList.Count; i++)
@@ -459,7 +455,7 @@ public class GameManager : MonoBehaviour {
             {
                 count = prizeCountList[i].count + 1;
                 prizeCountList[i].count = count;
-                isFirst = true;
+                found = true;
             }
             if (prizeCountList[i].count > 0)
             {
@@ -467,9 +463,8 @@ public class GameManager : MonoBehaviour {
                 allCount += prizeCountList[i].count;
             }
         }
-        // isFirst really means "found". When nothing matched, the new entry adds 1 to both totals
-        // to stay in step with the loop.
-        if (!isFirst)
+        // When nothing matched, the new entry adds 1 to both totals to stay in step with the loop.
+        if (!found)
         {
             PrizeCountData prizeCount = new PrizeCountData();
             prizeCount.seriesNo = series;
@@ -542,8 +537,7 @@ public class GameManager : MonoBehaviour {
                         if (todayNumber > allLoop) todayNumber = todayNumber % allLoop;
                         // If no set has this number, Find yields null and the null is still added,
                         // so callers get three entries either way.
-                        PrizeSetData tmp = prizeSetList.prize.Find(x => x.no == todayNumber);
-                        setData.Add(tmp);
+                        setData.Add(prizeSetList.prize.Find(x => x.no == todayNumber));
                         todayNumber++;
                         if (todayNumber > allLoop) todayNumber = 0;
                     }

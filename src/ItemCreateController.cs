@@ -27,32 +27,32 @@ public class ItemCreateController : MonoBehaviour {
     
     List<ItemCatcherJewel> currentItemsList;
 
-    int itemX = 3;
-    int itemY = 5;
+    int countZ = 3;
+    int countX = 5;
 
     /// <summary>
-    /// It is indexed [z, x]; the first dimension is named itemX but holds 3, matching the z range.
+    /// It is indexed [z, x]: 3 rows along z, 5 slots along x.
     /// </summary>
     GameObject[,] itemsArray;
 
 
     void Start()
     {
-        itemsArray = new GameObject[itemX,itemY];
+        itemsArray = new GameObject[countZ,countX];
         List<int> numZ = new List<int>();numZ.Add(0);numZ.Add(1);numZ.Add(2);
         // 3 × 5 = 15 slots, numbered row by row: number = z*5 + x, so z=2, x=4 gives 14.
         List<int> numX = new List<int>();numX.Add(0);numX.Add(1);numX.Add(2);numX.Add(3);numX.Add(4);
 
         currentItemsList = new List<ItemCatcherJewel >();
         int num = 0;
-        foreach(var zzz in numZ)
+        foreach(var z in numZ)
         {
-            foreach (var xxx in numX)
+            foreach (var x in numX)
             {
                 ItemCatcherJewel newItem = new ItemCatcherJewel();
                 newItem.number = num;
-                newItem.itemZ = zzz;
-                newItem.itemX = xxx;
+                newItem.itemZ = z;
+                newItem.itemX = x;
                 newItem.blExist = false;
                 currentItemsList.Add(newItem);
                 num++;
@@ -65,21 +65,21 @@ public class ItemCreateController : MonoBehaviour {
     public void CreateItem()
     {
 
-        List<ItemCatcherJewel> existItems = currentItemsList.Where(zzz => zzz.blExist == false).ToList();
+        List<ItemCatcherJewel> emptySlots = currentItemsList.Where(slot => slot.blExist == false).ToList();
         // When all 15 slots are filled, nothing is spawned.
-        if(existItems.Count == 0)
+        if(emptySlots.Count == 0)
         {
             return;
         }
 
-        int num = Random.Range(0, existItems.Count);
+        int num = Random.Range(0, emptySlots.Count);
 
-        ItemCatcherJewel item = existItems[num];
+        ItemCatcherJewel item = emptySlots[num];
         int z = item.itemZ;
         int x = item.itemX;
 
         //ステータス変更
-        ItemCatcherJewel kakunin = currentItemsList.First(xxx => xxx.number == item.number);
+        ItemCatcherJewel kakunin = currentItemsList.First(slot => slot.number == item.number);
         kakunin.blExist = true;
 
 		GameObject recycleObj = null;
@@ -115,7 +115,7 @@ public class ItemCreateController : MonoBehaviour {
 
         // Frees the slot so CreateItem can refill it, then hides the object instead of destroying
         // it.
-        ItemCatcherJewel itemgetCheck = currentItemsList.First(xxx => xxx.number == targetStatus.number);
+        ItemCatcherJewel itemgetCheck = currentItemsList.First(slot => slot.number == targetStatus.number);
         itemgetCheck.blExist = false;
 
         //トークン獲得演出
@@ -130,7 +130,7 @@ public class ItemCreateController : MonoBehaviour {
     {
         // The list is taken before the loop, so jewels spawned during the 0.3 s waits are not
         // collected. The callback always receives 0.
-        List<ItemCatcherJewel> existItems = currentItemsList.Where(zzz => zzz.blExist == true).ToList();
+        List<ItemCatcherJewel> existItems = currentItemsList.Where(slot => slot.blExist == true).ToList();
         foreach(var item in existItems)
         {
             yield return new WaitForSeconds (0.3f);

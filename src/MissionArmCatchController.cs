@@ -47,10 +47,10 @@ public class MissionArmCatchController : MonoBehaviour
         perfectTexts = new List<TextMeshPro>();
         for(int i = 0; i < maxPerfectText; i++)
         {
-            TextMeshPro go = Instantiate(perfectTextPrefav);
-            go.transform.parent = transform;
-            go.gameObject.SetActive(false);
-            perfectTexts.Add(go);
+            TextMeshPro text = Instantiate(perfectTextPrefav);
+            text.transform.parent = transform;
+            text.gameObject.SetActive(false);
+            perfectTexts.Add(text);
         }
 
     }
@@ -61,23 +61,23 @@ public class MissionArmCatchController : MonoBehaviour
     /// </summary>
     TextMeshPro perfectText()
     {
-        TextMeshPro tmp = null;
-        foreach (TextMeshPro css in perfectTexts)
+        TextMeshPro freeText = null;
+        foreach (TextMeshPro text in perfectTexts)
         {
-            if (!css.gameObject.activeSelf)
+            if (!text.gameObject.activeSelf)
             {
-                tmp = css;
+                freeText = text;
                 break;
             }
         }
-        if (tmp == null)
+        if (freeText == null)
         {
-            tmp = Instantiate(perfectTextPrefav);
-            tmp.transform.parent = transform;
-            tmp.gameObject.SetActive(false);
-            perfectTexts.Add(tmp);
+            freeText = Instantiate(perfectTextPrefav);
+            freeText.transform.parent = transform;
+            freeText.gameObject.SetActive(false);
+            perfectTexts.Add(freeText);
         }
-        return tmp;
+        return freeText;
     }
 
     public void ShowPerfect(Mission_CATCHED_TYPE type, Vector3 target)
@@ -211,13 +211,12 @@ public class MissionArmCatchController : MonoBehaviour
     /// </summary>
     public void MoveToItemsFolder()
     {
-        foreach(Transform childCol in catchedFolder.transform.Cast<Transform>().ToList())
+        foreach(Transform child in catchedFolder.transform.Cast<Transform>().ToList())
         {
-            Component c = childCol;
-            CatchedItemMoveController cimc = c.gameObject.GetComponent<CatchedItemMoveController>();
+            CatchedItemMoveController cimc = child.gameObject.GetComponent<CatchedItemMoveController>();
             cimc.blMove = false;
             Destroy(cimc);
-            c.transform.parent = itemsFolder.transform;
+            child.transform.parent = itemsFolder.transform;
         }
         targetList.Clear();
     }
@@ -283,7 +282,7 @@ public class MissionArmCatchController : MonoBehaviour
             {
                 Debug.Log("パーフェクト");
                 AppSound.instance.PlayCatch();
-                PlayArmParticle(MissionArmCatchController.Mission_CATCHED_TYPE.perfect);
+                PlayArmParticle(Mission_CATCHED_TYPE.perfect);
                 ShowPerfect(Mission_CATCHED_TYPE.perfect, col.gameObject.transform.position);
                 ShowTokutenAnd(1000, col.gameObject.transform.position);
             }
@@ -291,7 +290,7 @@ public class MissionArmCatchController : MonoBehaviour
             {
                 Debug.Log("GOOD!");
                 AppSound.instance.PlayCatch();
-                PlayArmParticle(MissionArmCatchController.Mission_CATCHED_TYPE.good);
+                PlayArmParticle(Mission_CATCHED_TYPE.good);
                 ShowPerfect(Mission_CATCHED_TYPE.good, col.gameObject.transform.position);
                 ShowTokutenAnd(500, col.gameObject.transform.position);
             }
