@@ -195,7 +195,7 @@ public class ArmCatchController: MonoBehaviour {
             if (col && col.tag == "Item") {
                 col.transform.parent = catchedFolder.transform;
 
-                CatchedItemMoveController cimc = col.gameObject.AddComponent<CatchedItemMoveController>()as CatchedItemMoveController;
+                CatchedItemMoveController cimc = col.gameObject.AddComponent<CatchedItemMoveController>();
                 // Local offsets are taken after reparenting, so the prize keeps its place relative
                 // to the arm.
                 cimc.xsa = col.transform.localPosition.x;
@@ -250,7 +250,7 @@ public class ArmCatchController: MonoBehaviour {
         // A prize slipping out mid-carry stops following and goes back to itemsFolder.
         if (targetList.Contains(other) == true) {
 
-            CatchedItemMoveController cimc = (CatchedItemMoveController)other.gameObject.GetComponent<CatchedItemMoveController>();
+            CatchedItemMoveController cimc = other.gameObject.GetComponent<CatchedItemMoveController>();
             if (cimc)
             {
                 cimc.blMove = false;

@@ -153,11 +153,11 @@ public class ArmTokutenCanvasController : MonoBehaviour
 
         txt.text = "+" + tokuten.ToString();
 
-        Vector3 worldPos = obj.gameObject.transform.localPosition;
+        Vector3 localPos = obj.gameObject.transform.localPosition;
         // Up to 20 units of jitter keeps overlapping scores readable.
-        worldPos.y = Random.Range(-20f, 20f);
-        worldPos.x = Random.Range(-20f, 20f);
-        obj.gameObject.transform.localPosition = worldPos;
+        localPos.y = Random.Range(-20f, 20f);
+        localPos.x = Random.Range(-20f, 20f);
+        obj.gameObject.transform.localPosition = localPos;
 
         cg.alpha = 0;
 

@@ -31,14 +31,14 @@ public class BallArmHandController : MonoBehaviour
     rotorg = this.parent.gameObject.transform.localRotation.eulerAngles;
 
     // Opening takes 1 second, closing 2 seconds, both linear.
-    tweener = this.parent.gameObject.transform.DOLocalRotate(new Vector3(rotateX, rotorg.y, rotorg.z), 1, RotateMode.Fast).SetEase(Ease.Linear).Play();
+    tweener = this.parent.gameObject.transform.DOLocalRotate(new Vector3(rotateX, rotorg.y, rotorg.z), 1).SetEase(Ease.Linear).Play();
   }
 
   public void ArmCloseStart()
   {
     rotorg = this.parent.gameObject.transform.localRotation.eulerAngles;
 
-    this.parent.gameObject.transform.DOLocalRotate(new Vector3(0, rotorg.y, rotorg.z), 2, RotateMode.Fast).SetEase(Ease.Linear).Play();
+    this.parent.gameObject.transform.DOLocalRotate(new Vector3(0, rotorg.y, rotorg.z), 2).SetEase(Ease.Linear).Play();
   }
 
   public void ArmOpenAndCloseStart()
@@ -46,7 +46,7 @@ public class BallArmHandController : MonoBehaviour
     rotorg = this.parent.gameObject.transform.localRotation.eulerAngles;
 
     // Opens over 2 seconds, then closes over 2 more, so a full drop cycle takes about 4 seconds.
-    tweener = this.parent.gameObject.transform.DOLocalRotate(new Vector3(rotateX, rotorg.y, rotorg.z), 2, RotateMode.Fast).SetEase(Ease.Linear).OnComplete(() =>
+    tweener = this.parent.gameObject.transform.DOLocalRotate(new Vector3(rotateX, rotorg.y, rotorg.z), 2).SetEase(Ease.Linear).OnComplete(() =>
     {
       ArmCloseStart();
     }).Play();

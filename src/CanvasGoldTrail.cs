@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Logs the target's world position, local position and local angles on start; img is not used in
-/// the code shown.
+/// Logs the target's world position, local position and local angles on start; img is not used.
 /// </summary>
 public class CanvasGoldTrail : MonoBehaviour {
 

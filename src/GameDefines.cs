@@ -79,14 +79,14 @@ public class GameDefines : MonoBehaviour
             {
                 if (!loadedGameObjectList.ContainsKey(_item.name))
                 {
-                    GameObject obj = Instantiate(_item as GameObject) as GameObject;
+                    GameObject obj = Instantiate(_item);
                     obj.name = _item.name;
                     // Parenting under this persistent object keeps the spawned copies alive across
                     // scene loads too.
                     obj.transform.parent = gameObject.transform;
-                    loadedGameObjectList.Add("" + _item.name, obj);
+                    loadedGameObjectList.Add(_item.name, obj);
 
-                    Debug.Log(string.Format("Loaded GameObject {0}", "" + _item.name));
+                    Debug.Log(string.Format("Loaded GameObject {0}", _item.name));
                 }
             }
         }

@@ -15,10 +15,10 @@ public class GuiController : MonoBehaviour {
     /// units, so popups from the same spot do not stack exactly.
     /// </summary>
     public void AddTextPopup(Vector3 target, string str) {
-		GameObject f = Instantiate(uiText);
-        f.GetComponent<Text>().text = str;
+		GameObject popup = Instantiate(uiText);
+        popup.GetComponent<Text>().text = str;
         // Passing false keeps the prefab's local layout instead of its world position.
-        f.transform.SetParent(textsPlace.transform, false);
+        popup.transform.SetParent(textsPlace.transform, false);
         RectTransform canvasRect = mainCanvas.GetComponent<RectTransform>();
         // World to screen, then screen to canvas-local, so the text lands over the target on the
         // canvas.
@@ -27,22 +27,22 @@ public class GuiController : MonoBehaviour {
         Vector2 outPos = Vector2.zero;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, pos,
             Camera.main, out outPos);
-        f.GetComponent<RectTransform>().localPosition = outPos;
-        Destroy(f, 2f);
+        popup.GetComponent<RectTransform>().localPosition = outPos;
+        Destroy(popup, 2f);
     }
     public void AddTarinaiMessage(Vector3 target) {
-        GameObject f = Instantiate(uiTextMessage);
+        GameObject popup = Instantiate(uiTextMessage);
         // The language is chosen when the message is created. It does not change if the setting
         // changes while the message is shown.
-        f.GetComponent<Text>().text = GameManager.instance.isJapanese()?"足りないデス。。" : "Not enough.";
-        f.transform.SetParent(textsPlace.transform, false);
+        popup.GetComponent<Text>().text = GameManager.instance.isJapanese()?"足りないデス。。" : "Not enough.";
+        popup.transform.SetParent(textsPlace.transform, false);
         RectTransform canvasRect = mainCanvas.GetComponent<RectTransform>();
         Vector2 pos = RectTransformUtility.WorldToScreenPoint(Camera.main, new Vector3(target.x,
             target.y + 0.7f, target.z));
         Vector2 outPos = Vector2.zero;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, pos,
             Camera.main, out outPos);
-        f.GetComponent<RectTransform>().localPosition = outPos;
-        Destroy(f, 2f);
+        popup.GetComponent<RectTransform>().localPosition = outPos;
+        Destroy(popup, 2f);
     }
 }

@@ -28,7 +28,7 @@ public class InfoUIController : MonoBehaviour {
 
         // These two tweens loop forever, independent of the fade sequence.
         DOTween.To(() => imgSayuu.alpha, num => imgSayuu.alpha = num, 0.5f, easetime)
-            .SetEase(EaseType).SetLoops(-1,LoopType.Yoyo).Play(); ;
+            .SetEase(EaseType).SetLoops(-1,LoopType.Yoyo).Play();
 
         imgTouch.transform.DOLocalMoveX(30, 2f)
             .SetEase(EaseType).SetLoops(-1, LoopType.Yoyo).Play();

@@ -22,7 +22,7 @@ public class ItemCapsuleInitController : MonoBehaviour {
     void InstantiateItem( int num,float x,float y,float z,int series, int itemid )
     {
         itembox[num] = Instantiate (itemPrefab, new Vector3 (x, y, z),
-	         Quaternion.Euler(new Vector3(0,rotY,0))) as GameObject;
+	         Quaternion.Euler(new Vector3(0,rotY,0)));
 		itembox [num].GetComponent<ItemCapsuleController> ().BodyImageSetup(series,itemid);
 		itembox [num].transform.parent = this.gameObject.transform;
     }

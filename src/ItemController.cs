@@ -17,6 +17,5 @@ public class ItemController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        var w = gameObject.transform.position.y;
     }
 }

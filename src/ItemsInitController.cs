@@ -17,7 +17,7 @@ public class ItemsInitController : MonoBehaviour {
     void InstantiateItem( int num,float x,float y,float z,int series, int itemid, bool blRandom )
     {
         itembox[num] = Instantiate (itemboxPrefab, new Vector3 (x, y, z),
-	         Quaternion.Euler(new Vector3(0,rotY,0))) as GameObject;
+	         Quaternion.Euler(new Vector3(0,rotY,0)));
         Debug.Log("BodyImageSetup,"+series+":"+itemid);
 		itembox [num].GetComponent<ItemBoxController> ().BodyImageSetup(series,itemid,blRandom);
 		itembox [num].transform.parent = this.gameObject.transform;

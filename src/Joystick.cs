@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// The base handlers do nothing. Subclasses override them and write inputVector, which Horizontal
 /// and Vertical read.
 /// </summary>
-public class Joystick : MonoBehaviour, IDragHandler, IEventSystemHandler, IPointerUpHandler, IPointerDownHandler
+public class Joystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointerDownHandler
 {
     [Header("Components")]
     public RectTransform background;

@@ -33,7 +33,7 @@ public class MascotPrizeTopScrollView : ViewController {
             prizeAll = GameManager.instance.PrizeAllCount();
             // Divides by the total prize count; when that is zero the float division gives NaN
             // rather than throwing. With 3 of 8 owned this is 37.50.
-            comp = (float)((float)complete / (float)prize) * 100;
+            comp = (float)complete / prize * 100;
             return GameManager.instance.LocalizedString("PrizeComp") + " " +  comp.ToString("F2") + " % (" + complete + "/ " + prize + ") " + 
             GameManager.instance.LocalizedString("PrizeRuikei") + " " + prizeAll + " " + GameManager.instance.LocalizedString("PrizeCount");
         }
@@ -75,21 +75,21 @@ public class MascotPrizeTopScrollView : ViewController {
         });
         //並び替えここまで
 
-        int i_1 = 0;
+        int cellIndex = 0;
 
         //ここから　
         foreach (PrizeItem item in souffledoll)
         {
-            if (cells[i_1] == null) {
-                cells[i_1] = Instantiate(cellPrefab,cellParent.transform);
+            if (cells[cellIndex] == null) {
+                cells[cellIndex] = Instantiate(cellPrefab,cellParent.transform);
             }
-            cells[i_1].SetActive(true);
+            cells[cellIndex].SetActive(true);
 	        // パラメータの反映
-	        cells[i_1].GetComponent<MascotPrizeItemCell>().ContentSetting(item);
+	        cells[cellIndex].GetComponent<MascotPrizeItemCell>().ContentSetting(item);
             totalheight += cellheight;
             prizeSyurui += 1;
             int curCount = GameManager.instance.PrizeCurrentCountFromID(item.id);
-            i_1++;
+            cellIndex++;
         }
         //ここまで
 

@@ -35,7 +35,7 @@ public class PrizeItemScrollController : ViewController
         get {
             // Uses the counts from the last UpdateContent; with zero items this divides 0 by 0 and
             // shows NaN.
-            float cmp = (float)((float)prizeComp / (float)prizeSyurui) * 100;
+            float cmp = (float)prizeComp / prizeSyurui * 100;
             return GameManager.instance.LocalizedString("PrizeComp") + " " +  cmp.ToString("F2") + " % (" + prizeComp + "/ " + prizeSyurui + ") " + 
             GameManager.instance.LocalizedString("PrizeRuikei") + " " + prizeRuikei.ToString() + " " + GameManager.instance.LocalizedString("PrizeCount");
         }
@@ -55,19 +55,19 @@ public class PrizeItemScrollController : ViewController
         //ここから　
         float totalheight = 0f;
         float cellheight = cellPrefab.GetComponent<RectTransform>().sizeDelta.y;
-        int i_1 = 0;
+        int cellIndex = 0;
         // The counters are reset on each call because cells and counts are reused between sets.
         prizeSyurui = 0;
         prizeComp = 0;
         prizeRuikei = 0;
         foreach(int number in prizeset.prizeIds) {
             PrizeItem projectItem = GameManager.instance.dollDataList.prizeitems.Find(x => x.id == number);
-            if (cells[i_1] == null) {
-                cells[i_1] = Instantiate(cellPrefab,cellParent.transform);
+            if (cells[cellIndex] == null) {
+                cells[cellIndex] = Instantiate(cellPrefab,cellParent.transform);
             }
-            cells[i_1].SetActive(true);
+            cells[cellIndex].SetActive(true);
 	        // パラメータの反映
-	        cells[i_1].GetComponent<PrizeItemCell>().ContentSetting(projectItem);
+	        cells[cellIndex].GetComponent<PrizeItemCell>().ContentSetting(projectItem);
             totalheight += cellheight;
             prizeSyurui += 1;
             int curCount = GameManager.instance.PrizeCurrentCountFromID(number);
@@ -75,7 +75,7 @@ public class PrizeItemScrollController : ViewController
             if (curCount > 0){ prizeComp += 1;} 
             
             prizeRuikei += curCount;
-            i_1++;
+            cellIndex++;
         }
         //ここまで
 

@@ -31,7 +31,7 @@ public class PrizeListScrollController : ViewController
             int complete = GameManager.instance.PrizeSeriesCompletedCount(mySeries.seriesNo);
             int prizeall = GameManager.instance.PrizeSeriesAllCount(mySeries.seriesNo);
             // A series with no prizes divides by zero and shows NaN.
-            float comp = (float)((float)complete / (float)prize) * 100;
+            float comp = (float)complete / prize * 100;
             return GameManager.instance.LocalizedString("PrizeComp") + " " +  comp.ToString("F2") + " % (" + complete + "/ " + prize + ") " + 
             GameManager.instance.LocalizedString("PrizeRuikei") + " " + prizeall + " " + GameManager.instance.LocalizedString("PrizeCount");
         }
@@ -66,19 +66,19 @@ public class PrizeListScrollController : ViewController
         //ここから　
         float totalheight = 0f;
         float cellheight = cellPrefab.GetComponent<RectTransform>().sizeDelta.y;
-        int i_1 = 0;
+        int cellIndex = 0;
         // Keeps the sets in their list order and takes only those whose seriesNo matches.
         foreach(PrizeSetData projectSeries
             in GameManager.instance.prizeSetList.prize.
             FindAll(x => x.seriesNo == series.seriesNo)) {
-            if (cells[i_1] == null) {
-                cells[i_1] = Instantiate(cellPrefab,cellParent.transform);
+            if (cells[cellIndex] == null) {
+                cells[cellIndex] = Instantiate(cellPrefab,cellParent.transform);
             }
-            cells[i_1].SetActive(true);
+            cells[cellIndex].SetActive(true);
 	        // パラメータの反映
-	        cells[i_1].GetComponent<PrizeListCell>().ContentSetting(projectSeries);
+	        cells[cellIndex].GetComponent<PrizeListCell>().ContentSetting(projectSeries);
             totalheight += cellheight;
-            i_1++;
+            cellIndex++;
         }
         //ここまで
 

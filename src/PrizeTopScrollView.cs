@@ -24,7 +24,7 @@ public class PrizeTopScrollView : ViewController {
             int complete = GameManager.instance.PrizeCompletedCount();
             int prizeall = GameManager.instance.PrizeAllCount();
             // Shows NaN when the prize count is zero.
-            float comp = (float)((float)complete / (float)prize) * 100;
+            float comp = (float)complete / prize * 100;
             return GameManager.instance.LocalizedString("PrizeComp") + " " +  comp.ToString("F2") + " % (" + complete + "/ " + prize + ") " + 
             GameManager.instance.LocalizedString("PrizeRuikei") + " " + prizeall + " " + GameManager.instance.LocalizedString("PrizeCount");
         }

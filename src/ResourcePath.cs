@@ -17,8 +17,7 @@ public class ResourcePath : MonoBehaviour {
     /// </summary>
     public static string ItemMaterialPath(int series,int number) {
         // Uses the same two-digit padding as the image path, e.g. 3 gives "mat_ibimage03".
-        string path = "Images/itemimage1/mat/mat_ibimage" + number.ToString("D2");
-        return path;
+        return "Images/itemimage1/mat/mat_ibimage" + number.ToString("D2");
     }  
     /// <summary>
     /// アップグレード画像のパス

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// okButtonTitle is optional; the callers shown here leave it unset.
+/// okButtonTitle is optional; when it is unset the OK button keeps its own label.
 /// </summary>
 public class SelectDialogOptions {	
 	public Action cancelButtonDelegate;

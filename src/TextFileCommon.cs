@@ -213,15 +213,15 @@ public class TextFileCommon : MonoBehaviour
     {
         List<MachineData> list = new List<MachineData>();
 		
-		string saveCountString = PrefsManager.Instance.MachineData();
+		string saveMachineString = PrefsManager.Instance.MachineData();
 		
-		if (saveCountString==null || saveCountString.Length==0)
+		if (saveMachineString==null || saveMachineString.Length==0)
 		{
 			list = ReadMachineBase();
 		}
 		else
 		{
-			list = StringToMachineDataList(saveCountString);
+			list = StringToMachineDataList(saveMachineString);
 		}
 
         return list;
