@@ -10,7 +10,7 @@ public class ArmMoveController : MonoBehaviour
     [SerializeField] GameObject catcher;
     [SerializeField] ArmCatchController armController;
 
-    Tweener tmp;
+    Tweener tweener;
 
     public ARM_SCENE arm_state = ARM_SCENE.WAITING;
 
@@ -53,9 +53,9 @@ public class ArmMoveController : MonoBehaviour
             float currentDis = (catcher.transform.localPosition.x - (-1.1f)) / 2.6f;         // 移動距離（横）横のレールの距離は　-1.1 ~ 1.5 なので、2.6f
             float moveDis = (1-currentDis);
             if (moveDis != 0) {
-                tmp = catcher.transform.DOLocalMoveX(1.1f, 2.6f*moveDis);
-                tmp.SetEase(Ease.Linear);
-                tmp.Play();
+                tweener = catcher.transform.DOLocalMoveX(1.1f, 2.6f*moveDis);
+                tweener.SetEase(Ease.Linear);
+                tweener.Play();
             }
         }
         else {
@@ -64,9 +64,9 @@ public class ArmMoveController : MonoBehaviour
             float currentDis = (catcher.transform.localPosition.z - (-1.64f)) / 4f;          // 移動距離（奥・手前）奥手前のレールの距離は　-1.64f ~ 2.36 なので、4f
             float moveDis = (1-currentDis);
             if (moveDis != 0) {
-                tmp = catcher.transform.DOLocalMoveZ(1.64f, 4f*moveDis);
-                tmp.SetEase(Ease.Linear);
-                tmp.Play();
+                tweener = catcher.transform.DOLocalMoveZ(1.64f, 4f*moveDis);
+                tweener.SetEase(Ease.Linear);
+                tweener.Play();
             }
         }
 
@@ -75,8 +75,8 @@ public class ArmMoveController : MonoBehaviour
     public void MoveSideStop()
     {
 
-        // tmp is only set when a move was started.
-        tmp.Kill();
+        // tweener is only set when a move was started.
+        tweener.Kill();
     }
 
     public void MoveDownStart()
@@ -90,12 +90,12 @@ public class ArmMoveController : MonoBehaviour
         armController.ArmOpenStart();
 
         // Lowers 1.062 below the height recorded at Start; the claws open on the way down.
-        tmp = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.062f, 3.0f);
-        tmp.SetEase(Ease.Linear);
-        tmp.OnComplete(() => {
+        tweener = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.062f, 3.0f);
+        tweener.SetEase(Ease.Linear);
+        tweener.OnComplete(() => {
             CatchStart();
         });
-        tmp.Play();
+        tweener.Play();
     }
 
     public void CatchStart()
@@ -118,13 +118,13 @@ public class ArmMoveController : MonoBehaviour
         // Scored before lifting so the prize offset is read where the claws closed.
         armController.CheckPerfectCatch();
 
-        tmp = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y, 2.0f);
-        tmp.SetEase(Ease.Linear);
-        tmp.OnComplete(() => {
+        tweener = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y, 2.0f);
+        tweener.SetEase(Ease.Linear);
+        tweener.OnComplete(() => {
              armController.MoveToCatchedTarget();
             CatchDone();
         });
-        tmp.Play();
+        tweener.Play();
     }
 
     void CatchDone()
@@ -133,15 +133,15 @@ public class ArmMoveController : MonoBehaviour
         arm_state = ARM_SCENE.MOVE_GOAL;
 
         // Returns to the starting position, which is the drop point.
-        tmp = catcher.transform.DOLocalMove(catcherDefaultPosition, 2.0f);
-        tmp.SetEase(Ease.Linear);
-        tmp.OnComplete(() => {
+        tweener = catcher.transform.DOLocalMove(catcherDefaultPosition, 2.0f);
+        tweener.SetEase(Ease.Linear);
+        tweener.OnComplete(() => {
             // Prizes are released from the arm before the claws open, so they fall.
             armController.StopArmParticle();
             armController.MoveToItemsFolder();
             DropItem();
         });
-        tmp.Play();
+        tweener.Play();
     }
 
     void DropItem()

@@ -30,7 +30,7 @@ public class BallArmMoveController : MonoBehaviour
 
   private float moveSpeed = 0.5f;
 
-  Tweener tmp;
+  Tweener tweener;
 
   Vector3 firstPos;
 
@@ -65,13 +65,13 @@ public class BallArmMoveController : MonoBehaviour
     catcher.GetComponent<BallArmCatchController>().ArmOpenStart();
 
     // Lowering takes 2 seconds and closing begins only when it completes.
-    tmp = moveTarget.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.097f, 2, false)
+    tweener = moveTarget.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.097f, 2)
           .SetEase(Ease.Linear)
           .OnComplete(() =>
           {
             CatchStart();
           });
-    tmp.Play();
+    tweener.Play();
     }
 
   public void CatchStart()
@@ -86,7 +86,7 @@ public class BallArmMoveController : MonoBehaviour
 
   void ArmUpStart()
   {
-    tmp = moveTarget.transform.DOLocalMoveY(catcherDefaultPosition.y, 2, false)
+    tweener = moveTarget.transform.DOLocalMoveY(catcherDefaultPosition.y, 2)
           .SetEase(Ease.Linear)
           .OnComplete(() =>
           {
@@ -96,7 +96,7 @@ public class BallArmMoveController : MonoBehaviour
 
             CatchDone();
           });
-    tmp.Play();
+    tweener.Play();
   }
 
   void CatchDone()

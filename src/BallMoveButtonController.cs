@@ -32,19 +32,19 @@ public class BallMoveButtonController : MonoBehaviour , IPointerDownHandler, IPo
   /// </summary>
   private bool isCatch = false;
 
-  BallMoveButtonController.BALL_CATCHER_BUTTON_STATE button_state = BallMoveButtonController.BALL_CATCHER_BUTTON_STATE.Catch;
+  BALL_CATCHER_BUTTON_STATE button_state = BALL_CATCHER_BUTTON_STATE.Catch;
 
   float btnOffY = -0.06f;
   float btnOnY = -0.12f;
 
   public void InitButton(){
-   button_state = BallMoveButtonController.BALL_CATCHER_BUTTON_STATE.Catch;
+   button_state = BALL_CATCHER_BUTTON_STATE.Catch;
   }
 
   public void OnPointerDown(PointerEventData data)
   {
     // The role is chosen on release, not on press, so only the release acts.
-    if(this.button_state == BallMoveButtonController.BALL_CATCHER_BUTTON_STATE.Catch)
+    if(this.button_state == BALL_CATCHER_BUTTON_STATE.Catch)
     {
       isCatch = true;
     }
@@ -55,34 +55,34 @@ public class BallMoveButtonController : MonoBehaviour , IPointerDownHandler, IPo
 
    gameObject.GetComponent<Image>().sprite = imgOn;
 
-   Vector3 moveValue = buttonCursor.transform.localPosition;
-   moveValue.y = 1f;
+   Vector3 cursorPos = buttonCursor.transform.localPosition;
+   cursorPos.y = 1f;
 
-   buttonCursor.transform.localPosition = moveValue;
+   buttonCursor.transform.localPosition = cursorPos;
   }
 
   public void OnPointerUp(PointerEventData data)
   {
-    if(this.button_state == BallMoveButtonController.BALL_CATCHER_BUTTON_STATE.Catch)
+    if(this.button_state == BALL_CATCHER_BUTTON_STATE.Catch)
     {
       catcher.GetComponent<BallArmMoveController>().MoveCatchStart();
       gameObject.GetComponent<Image>().sprite = imgOff;
 
-      Vector3 moveValue = buttonCursor.transform.localPosition;
-      moveValue.y = 10.9f;
-      buttonCursor.transform.localPosition = moveValue;
+      Vector3 cursorPos = buttonCursor.transform.localPosition;
+      cursorPos.y = 10.9f;
+      buttonCursor.transform.localPosition = cursorPos;
 
 
-      this.button_state = BallMoveButtonController.BALL_CATCHER_BUTTON_STATE.Release;
+      this.button_state = BALL_CATCHER_BUTTON_STATE.Release;
     }
     else
     {
       catcher.GetComponent<BallArmMoveController>().DropItem();
       gameObject.GetComponent<Image>().sprite = imgOff;
 
-      Vector3 moveValue = buttonCursor.transform.localPosition;
-      moveValue.y = 0f;
-      buttonCursor.transform.localPosition = moveValue;
+      Vector3 cursorPos = buttonCursor.transform.localPosition;
+      cursorPos.y = 0f;
+      buttonCursor.transform.localPosition = cursorPos;
 
       // Hides both buttons next frame, then waits until the drop ends the round.
       CatcherBallManager.instance._stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.Catching;

@@ -39,7 +39,7 @@ public class CatcherBallManager : MonoBehaviour
   // Singleton
   public static CatcherBallManager instance;
 
-  public CatcherBallManager.CATCHER_BALL_SCENE _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.IDLE;
+  public CATCHER_BALL_SCENE _stateCatcherManager = CATCHER_BALL_SCENE.IDLE;
 
   //뽑기할 대상 Object List
   public List<GameObject> catchedItemsList = new List<GameObject>();
@@ -95,13 +95,13 @@ public class CatcherBallManager : MonoBehaviour
     canvasStartBtn.SetActive(false);
     canvasCatchBtn.SetActive(false);
 
-    Vector3 moveValue = new Vector3(15, 15, 15);
+    Vector3 newScale = new Vector3(15, 15, 15);
 
-    camSphere.transform.localScale = moveValue;
+    camSphere.transform.localScale = newScale;
     camSphere.transform.localRotation = Quaternion.Euler(10f, 60f, 0f);
 
     // The intro camera animation plays on the first Update.
-    _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.InitialEvent;
+    _stateCatcherManager = CATCHER_BALL_SCENE.InitialEvent;
   }
 
   // Update is called once per frame
@@ -109,53 +109,53 @@ public class CatcherBallManager : MonoBehaviour
   {
     switch (this._stateCatcherManager)
     {
-        case CatcherBallManager.CATCHER_BALL_SCENE.InitialEvent:
+        case CATCHER_BALL_SCENE.InitialEvent:
           CatcherStartEvent();
           // Parks in IDLE so the intro plays only once; its callback at 3.6 seconds moves on to
           // WaitingStart.
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.IDLE;
+          _stateCatcherManager = CATCHER_BALL_SCENE.IDLE;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.WaitingStart:
+        case CATCHER_BALL_SCENE.WaitingStart:
           canvasStartBtn.SetActive(true);
           canvasCatchBtn.SetActive(false);
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.IDLE;
+          _stateCatcherManager = CATCHER_BALL_SCENE.IDLE;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.StartCatching:
+        case CATCHER_BALL_SCENE.StartCatching:
           canvasStartBtn.SetActive(false);
           canvasCatchBtn.SetActive(true);
           // Goes straight to CatchingWait, which lets an item falling out of the claw end the
           // turn.
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.CatchingWait;
+          _stateCatcherManager = CATCHER_BALL_SCENE.CatchingWait;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.Catching:
+        case CATCHER_BALL_SCENE.Catching:
           canvasStartBtn.SetActive(false);
           canvasCatchBtn.SetActive(false);
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.CatchingWait;
+          _stateCatcherManager = CATCHER_BALL_SCENE.CatchingWait;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.EndArmMove:
+        case CATCHER_BALL_SCENE.EndArmMove:
           canvasStartBtn.SetActive(false);
           canvasCatchBtn.SetActive(false);
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.IDLE;
+          _stateCatcherManager = CATCHER_BALL_SCENE.IDLE;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.CheckAndEvent:
+        case CATCHER_BALL_SCENE.CheckAndEvent:
           canvasStartBtn.SetActive(false);
           canvasCatchBtn.SetActive(false);
           // Set to EVENTIDLE before the events start, so CheckGetItem cannot force EndCatching
           // while prizes are still being shown.
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.EVENTIDLE;
+          _stateCatcherManager = CATCHER_BALL_SCENE.EVENTIDLE;
           CheckGetItemsAndEvent();
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.EndCatching:
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.WaitingStart;
+        case CATCHER_BALL_SCENE.EndCatching:
+          _stateCatcherManager = CATCHER_BALL_SCENE.WaitingStart;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.GettingItemEvent:
+        case CATCHER_BALL_SCENE.GettingItemEvent:
           this.canvasStartBtn.SetActive(false);
           this.canvasCatchBtn.SetActive(false);
-          _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.IDLE;
+          _stateCatcherManager = CATCHER_BALL_SCENE.IDLE;
           break;
-        case CatcherBallManager.CATCHER_BALL_SCENE.IDLE:
-        case CatcherBallManager.CATCHER_BALL_SCENE.CatchingWait:
-        case CatcherBallManager.CATCHER_BALL_SCENE.EVENTIDLE:
+        case CATCHER_BALL_SCENE.IDLE:
+        case CATCHER_BALL_SCENE.CatchingWait:
+        case CATCHER_BALL_SCENE.EVENTIDLE:
           break;
         default:
           break;
@@ -167,19 +167,19 @@ public class CatcherBallManager : MonoBehaviour
   {
     // Scale and rotation run together for 3 seconds, then a 1-second rotation back to zero; the
     // start button shows at 3.6 seconds, during the final step.
-    Sequence seq = DOTween.Sequence()
+    DOTween.Sequence()
     .Append(camSphere.transform.DOScale(9, 3f).SetEase(Ease.InOutBack))
-    .Join(camSphere.transform.DOLocalRotate(new Vector3(-5f, -20f, 0), 3, RotateMode.Fast).SetEase(Ease.InOutBack))
+    .Join(camSphere.transform.DOLocalRotate(new Vector3(-5f, -20f, 0), 3).SetEase(Ease.InOutBack))
     .InsertCallback(3.6f, () =>
     {
       showStartButton();
     })
-    .Append(camSphere.transform.DOLocalRotate(new Vector3(0, 0, 0), 1, RotateMode.Fast).SetEase(Ease.InOutBack)).Play();
+    .Append(camSphere.transform.DOLocalRotate(new Vector3(0, 0, 0), 1).SetEase(Ease.InOutBack)).Play();
   }
 
   void showStartButton()
   {
-    _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.WaitingStart;
+    _stateCatcherManager = CATCHER_BALL_SCENE.WaitingStart;
   }
 
 
@@ -201,7 +201,7 @@ public class CatcherBallManager : MonoBehaviour
 
   void EndofStartGetEvent()
   {
-    _stateCatcherManager = CatcherBallManager.CATCHER_BALL_SCENE.EndCatching;
+    _stateCatcherManager = CATCHER_BALL_SCENE.EndCatching;
   }
 
   public void TappedBack()

@@ -374,9 +374,9 @@ public class CatcherManager : MonoBehaviour {
                 GameCenterAccess.instance.SendDoubleGet( cnt );
             }
 
-            GameObject temp = catchedItemsList[0];
-            catchedItemsList.Remove(temp);
-            itemGetEvent.GetComponent<ItemGetEventController>().StartGetEvent( this.gettedCount, temp, CheckGetItemsAndEvent );
+            GameObject itemTarget = catchedItemsList[0];
+            catchedItemsList.Remove(itemTarget);
+            itemGetEvent.GetComponent<ItemGetEventController>().StartGetEvent( this.gettedCount, itemTarget, CheckGetItemsAndEvent );
             
         }
         else

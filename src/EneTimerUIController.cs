@@ -72,8 +72,7 @@ public class EneTimerUIController : MonoBehaviour
     {
 
         TimeSpan timeSpan = (DateTime.Now.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
-        long miliseconds = (long)timeSpan.TotalSeconds;
-        return miliseconds;
+        return (long)timeSpan.TotalSeconds;
     }
 
     public int currentEnergyPoint()
@@ -207,9 +206,9 @@ public class EneTimerUIController : MonoBehaviour
                     wkTimeDelta = 0.0f;
                     //残り時間表示
                     int timeLeftSecs = (int)((chargeSecTicks - timePastTick) / secToTick);
-                    int mins = (int)(timeLeftSecs / 60);
+                    int mins = timeLeftSecs / 60;
                     int secs = timeLeftSecs - (mins * 60);
-                    int secsL = (int)(secs / 10);
+                    int secsL = secs / 10;
                     int secsR = secs % 10;
 
                     timeImage[1].GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/miniNum/mini_num_" + mins);
@@ -233,7 +232,7 @@ public class EneTimerUIController : MonoBehaviour
             {
                 int wkFullPoint = eneMaxPoint - eneCurrentPoint;
                 //必要な回復回数を算出
-                int wkCeilCount = (int)(wkFullPoint / addEne);
+                int wkCeilCount = wkFullPoint / addEne;
                 if (wkFullPoint % addEne != 0)
                 {
                     wkCeilCount++;  //余りは回復し切るには１回分必要
@@ -335,10 +334,10 @@ public class EneTimerUIController : MonoBehaviour
 
         // Two digits per number, so values stay within 0–99. Example: 7 of 30 shows 0 7 / 3 0 and
         // fills the bar to about 0.23.
-        int eneImg1 = (int)(eneCurrentPoint / 10);
+        int eneImg1 = eneCurrentPoint / 10;
         int eneImg0 = eneCurrentPoint % 10;
 
-        int eneMax1 = (int)(eneMaxPoint / 10);
+        int eneMax1 = eneMaxPoint / 10;
         int eneMax0 = eneMaxPoint % 10;
 
         eneImage[0].GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/miniNum/mini_num_b" + eneImg1);

@@ -25,7 +25,6 @@ public class GettingItemController : MonoBehaviour {
     // 取った景品を確認する
     public void CheckGettedItem()
     {
-        var num = getItemList.Count;
     }
 
     // 景品を取った判定
@@ -42,12 +41,11 @@ public class GettingItemController : MonoBehaviour {
                 other.transform.parent = getItemsFolder.transform;
                 CatcherManager.instance.catchedItemsList.Add(other.gameObject);
 
-                // Only capsules update the stored prize count here, with 0 passed as the middle
-                // argument.
+                // Only capsules update the stored prize count here, counted as normal prizes.
                 if (other.gameObject.GetComponent<ItemKind>().itemKind == 0)
                 {
                     ItemBoxController itemBox = other.gameObject.GetComponent<ItemBoxController>();
-                    GameManager.instance.UpdatePrizeCount( itemBox.mySeriesNumber, 0, itemBox.myDollNumber );
+                    GameManager.instance.UpdatePrizeCount( itemBox.mySeriesNumber, (int)GameManager.PRIZE_KIND.NORMAL, itemBox.myDollNumber );
                 }
 
                 // Each new catch asks the manager to start the reveal; a reveal already running

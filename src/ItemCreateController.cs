@@ -126,7 +126,7 @@ public class ItemCreateController : MonoBehaviour {
 
     //KO用
     //すべて取得する
-    public System.Collections.IEnumerator allItemGet( System.Action<long> callback)
+    public IEnumerator allItemGet( System.Action<long> callback)
     {
         // The list is taken before the loop, so jewels spawned during the 0.3 s waits are not
         // collected. The callback always receives 0.

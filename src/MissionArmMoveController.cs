@@ -10,7 +10,7 @@ public class MissionArmMoveController : MonoBehaviour
 {
     [SerializeField] private GameObject catcher;
     [SerializeField] private MissionArmCatchController armController;
-    Tweener tmp;
+    Tweener tweener;
 
     public enum Misson_ARM_SCENE
     {
@@ -47,8 +47,8 @@ public class MissionArmMoveController : MonoBehaviour
             float d = 1 - (catcher.transform.localPosition.x + 1.1f) / 2.6f;
             if (d != 0)
             {
-                tmp = catcher.transform.DOLocalMoveX(1.1f, 2.6f * d).SetEase(Ease.Linear);
-                tmp.Play();
+                tweener = catcher.transform.DOLocalMoveX(1.1f, 2.6f * d).SetEase(Ease.Linear);
+                tweener.Play();
             }
         }
         else {
@@ -57,8 +57,8 @@ public class MissionArmMoveController : MonoBehaviour
             float d = 1 - (catcher.transform.localPosition.z + 1.64f) / 4f;
             if (d != 0)
             {
-                tmp = catcher.transform.DOLocalMoveZ(1.64f, 4f * d).SetEase(Ease.Linear);
-                tmp.Play();
+                tweener = catcher.transform.DOLocalMoveZ(1.64f, 4f * d).SetEase(Ease.Linear);
+                tweener.Play();
             }
         }
     }
@@ -68,8 +68,8 @@ public class MissionArmMoveController : MonoBehaviour
     /// </summary>
     public void MoveSideStop()
     {
-        // Kill(false) stops at the current spot instead of jumping to the target.
-        tmp.Kill(false);
+        // Kill() stops at the current spot instead of jumping to the target.
+        tweener.Kill();
     }
 
     /// <summary>
@@ -80,8 +80,8 @@ public class MissionArmMoveController : MonoBehaviour
         GameDefines.instance.gEventName = "catchdown";
         blStart = false;
         armController.ArmOpenStart();
-        tmp = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.062f, 3).SetEase(Ease.Linear).OnComplete(() => CatchStart());
-        tmp.Play();
+        tweener = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y - 1.062f, 3).SetEase(Ease.Linear).OnComplete(() => CatchStart());
+        tweener.Play();
     }
 
     /// <summary>
@@ -102,20 +102,20 @@ public class MissionArmMoveController : MonoBehaviour
 
         // Items get attached only once the rise has finished, so anything that slips out while
         // rising is dropped.
-        tmp = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y, 2).SetEase(Ease.Linear).OnComplete(() => { armController.MoveToCatchedTarget(); CatchDone(); });
-        tmp.Play();
+        tweener = catcher.transform.DOLocalMoveY(catcherDefaultPosition.y, 2).SetEase(Ease.Linear).OnComplete(() => { armController.MoveToCatchedTarget(); CatchDone(); });
+        tweener.Play();
     }
 
     private void CatchDone()
     {
-        tmp = catcher.transform.DOLocalMove(catcherDefaultPosition, 2).SetEase(Ease.Linear).OnComplete(
+        tweener = catcher.transform.DOLocalMove(catcherDefaultPosition, 2).SetEase(Ease.Linear).OnComplete(
             () => {
                 armController.StopArmParticle();
                 armController.MoveToItemsFolder();
                 DropItem();
             
             });
-        tmp.Play();
+        tweener.Play();
     }
 
 

@@ -76,11 +76,11 @@ public class MissionCatcherManager : MonoBehaviour
         foreach (int itemNo in currentItemData.prizeIds)
         {
             // Prizes are laid out 1 unit apart along x, starting at -1, at y=-4.
-            GameObject items = Instantiate(Resources.Load(ResourcePath.ItemModelPath(itemSeries, itemNo)), new Vector3(-1f + itemCount, -4f, 0f), Quaternion.identity) as GameObject;
-            SetMyLayer(items, 8);
-            items.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            GameObject item = Instantiate(Resources.Load(ResourcePath.ItemModelPath(itemSeries, itemNo)), new Vector3(-1f + itemCount, -4f, 0f), Quaternion.identity) as GameObject;
+            SetMyLayer(item, 8);
+            item.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
             // Dictionary.Add throws on a duplicate prize id, so prizeIds must be unique.
-            currentPrizeDic.Add(itemNo, items);
+            currentPrizeDic.Add(itemNo, item);
             itemCount++;
         }
 
@@ -150,12 +150,12 @@ public class MissionCatcherManager : MonoBehaviour
     {
         DOTween.Sequence().Append(
             camSphere.transform.DOScale(9f, 3).SetEase(Ease.InOutQuad)
-            ).Join(camSphere.transform.DOLocalRotate(new Vector3(-5f, -20f, 0f), 3, RotateMode.Fast).SetEase(Ease.InOutQuad)
+            ).Join(camSphere.transform.DOLocalRotate(new Vector3(-5f, -20f, 0f), 3).SetEase(Ease.InOutQuad)
             ).InsertCallback(3.6f, () =>
          {
              showStartButton();
          }
-            ).Append(camSphere.transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 1, RotateMode.Fast).SetEase(Ease.InOutQuad)
+            ).Append(camSphere.transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 1).SetEase(Ease.InOutQuad)
             ).Play();
 
     }
@@ -177,9 +177,9 @@ public class MissionCatcherManager : MonoBehaviour
         if (catchedItemsList.Count > 0)
         {
             AppSound.instance.PlayCatched();
-            GameObject g = catchedItemsList[0];
-            catchedItemsList.Remove(g);
-                itemGetEvent.GetComponent<ItemGetEventController>().StartGetEvent(1, g, CheckGetItemsAndEvent);
+            GameObject itemTarget = catchedItemsList[0];
+            catchedItemsList.Remove(itemTarget);
+                itemGetEvent.GetComponent<ItemGetEventController>().StartGetEvent(1, itemTarget, CheckGetItemsAndEvent);
         }
         else {
             EndofStartGetEvent();

@@ -48,15 +48,15 @@ public class MoveButtonController : MonoBehaviour,IPointerDownHandler,IPointerUp
             isHorizontal = true;
 			buttonCursor.GetComponent<Image> ().sprite = imgCursorYoko;
             //ソフトボタン
-            Vector3 tmppos = catchBtn[0].transform.localPosition;
-            tmppos.y = btnOnY;
-            catchBtn[0].transform.localPosition = tmppos;
+            Vector3 btnPos = catchBtn[0].transform.localPosition;
+            btnPos.y = btnOnY;
+            catchBtn[0].transform.localPosition = btnPos;
 		} else
 		{
             isHorizontal = false;
-            Vector3 tmppos = catchBtn[1].transform.localPosition;
-            tmppos.y = btnOnY;
-            catchBtn[1].transform.localPosition = tmppos;
+            Vector3 btnPos = catchBtn[1].transform.localPosition;
+            btnPos.y = btnOnY;
+            catchBtn[1].transform.localPosition = btnPos;
 			
 		}
         // Pressing starts arm travel along the axis of the current step; the soft button for that
@@ -66,9 +66,9 @@ public class MoveButtonController : MonoBehaviour,IPointerDownHandler,IPointerUp
         this.gameObject.GetComponent<Image>().sprite = imgOn;
 
         //物理ボタン
-        Vector3 tmppos2 = buttonCursor.transform.localPosition;
-        tmppos2.y = -12;
-        buttonCursor.transform.localPosition = tmppos2;
+        Vector3 cursorPos = buttonCursor.transform.localPosition;
+        cursorPos.y = -12;
+        buttonCursor.transform.localPosition = cursorPos;
     }
 
 
@@ -87,14 +87,14 @@ public class MoveButtonController : MonoBehaviour,IPointerDownHandler,IPointerUp
             this.gameObject.GetComponent<Image>().sprite = imgOff;
 
             //物理ボタン
-            Vector3 tmppos2 = buttonCursor.transform.localPosition;
-            tmppos2.y = 0;
-            buttonCursor.transform.localPosition = tmppos2;
+            Vector3 cursorPos = buttonCursor.transform.localPosition;
+            cursorPos.y = 0;
+            buttonCursor.transform.localPosition = cursorPos;
 
             //ソフトボタン
-            Vector3 tmppos = catchBtn[0].transform.localPosition;
-            tmppos.y = btnOffY;
-            catchBtn[0].transform.localPosition = tmppos;
+            Vector3 btnPos = catchBtn[0].transform.localPosition;
+            btnPos.y = btnOffY;
+            catchBtn[0].transform.localPosition = btnPos;
 
             //８の完了：ゲーム開始ボタン
 
@@ -102,9 +102,9 @@ public class MoveButtonController : MonoBehaviour,IPointerDownHandler,IPointerUp
 
         } else {
             //ソフトボタン
-            Vector3 tmppos = catchBtn[1].transform.localPosition;
-            tmppos.y = btnOffY;
-            catchBtn[1].transform.localPosition = tmppos;
+            Vector3 btnPos = catchBtn[1].transform.localPosition;
+            btnPos.y = btnOffY;
+            catchBtn[1].transform.localPosition = btnPos;
 
             // The second release stops the sideways move before starting the descent, then resets
             // to the horizontal step for the next round.
@@ -113,9 +113,9 @@ public class MoveButtonController : MonoBehaviour,IPointerDownHandler,IPointerUp
 
             this.gameObject.GetComponent<Image>().sprite = imgOff;
 
-            Vector3 tmppos2 = buttonCursor.transform.localPosition;
-            tmppos2.y = 0;
-            buttonCursor.transform.localPosition = tmppos2;
+            Vector3 cursorPos = buttonCursor.transform.localPosition;
+            cursorPos.y = 0;
+            buttonCursor.transform.localPosition = cursorPos;
 
 	        //９の終了：ゲーム開始ボタンが消えて、キャッチャーゲーム開始  
 			CatcherManager.instance._stateCatcherManager = CatcherManager.CATCHER_SCENE.Catching;

@@ -239,7 +239,7 @@ public class NeedEnergyDialog : MonoBehaviour {
 
         // Rises 100 units over 2 s, fading in over the first second and out over the last, then
         // hides.
-        DG.Tweening.DOTween.Sequence()
+        DOTween.Sequence()
             .Append(upgradeWindow.transform.DOLocalMoveY(100, 2.0f))
             .Join(upgradeWindow.GetComponent<CanvasGroup>().DOFade(1, 1.0f))
             .Append(upgradeWindow.GetComponent<CanvasGroup>().DOFade(0, 1.0f))

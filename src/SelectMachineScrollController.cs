@@ -64,7 +64,6 @@ public class SelectMachineScrollController : MonoBehaviour
     void SetMachineData(MachineData data)
     {
 				string machineName = MachineName(data.kind);
-        string title = GameManager.instance.LocalizedString(machineName + def_Title);
         scrollContent.transform.Find(machineName).Find(def_Title).GetComponent<Text>().text =
             GameManager.instance.LocalizedString(machineName + def_Title);
         scrollContent.transform.Find(machineName).Find(def_Level).GetComponent<Text>().text =

@@ -21,7 +21,7 @@ public class SelectPrizeScrollController : MonoBehaviour
 
     public void SetItems(List<PrizeSetData> itemlist) {
         // The height starts at 5, then each shown set adds 50; three sets give 155.
-        float rect = 5;
+        float contentHeight = 5;
         int count = itemlist.Count;
         for(int i = 0;i < 5;i++) {
             if (i < count) {
@@ -40,14 +40,14 @@ public class SelectPrizeScrollController : MonoBehaviour
                 showimg(i,item1,"Image0");
                 showimg(i,item2,"Image1");
                 showimg(i,item3,"Image2");
-                rect += 50;
+                contentHeight += 50;
 
             } else {
                 cells[i].SetActive(false);
             }
         }
 
-        (scroolContent.GetComponent(typeof(RectTransform)) as RectTransform).sizeDelta = new Vector2(0, rect);
+        (scroolContent.GetComponent(typeof(RectTransform)) as RectTransform).sizeDelta = new Vector2(0, contentHeight);
 
     }
 }
